@@ -1,0 +1,32 @@
+using BriraVo.Sprites.Fonts;
+using BriraVo.MenuSystem;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace BriraVo.Levels {
+    /// <summary>
+    /// Full-screen fading caption showing the quest name before a track starts.
+    /// </summary>
+    public class TrackTitleScreen : FadeScreen {
+        private const float scale = 1f;
+
+        public SpriteFontBase font;
+        public string trackName;
+        public Vector2 center;
+
+        public TrackTitleScreen ( SpriteFontBase font, string trackName) {
+            active = true;
+            this.font = font;
+            fadeRate = 0.01f;
+            this.trackName = trackName;
+            // Centered once at construction; the scale constant must match the one passed to
+            // DrawString or the text drifts off center.
+            center = new Vector2 ( ( BriraVo.MenuSystem.BaseMenu.SCREEN_WIDTH - font.getStringWidth ( trackName ) * scale ) / 2 , ( BriraVo.MenuSystem.BaseMenu.SCREEN_HEIGHT - font.height * scale ) / 2 );
+        }
+
+        public override void DrawScreen ( SpriteBatch batch ) {
+            // Alpha falls as maskAmount rises, so the text vanishes when the mask is full.
+            font.DrawString ( batch , center , BaseMenu.SCREEN_WIDTH , trackName, Color.White * (1-maskAmount), scale );
+        }
+    }
+}

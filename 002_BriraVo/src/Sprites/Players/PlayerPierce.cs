@@ -1,0 +1,15 @@
+namespace BriraVo.Sprites.Players
+{
+    public class PlayerPierce : BasePlayerCharacter
+    {
+
+        public PlayerPierce ()
+            : base ("char_pierce", 1)
+        {
+            radius = 30;
+            // Starts with weapon 1 and makes it the weapon in hand.
+            addWeapon(1);
+            weapon = weaponCollection [weaponIndex];
+        }
+    }
+}
