@@ -11,7 +11,6 @@ using BriraVo.Sprites;
 using BriraVo.Util;
 using BriraVo.HUD;
 using BriraVo.MenuSystem;
-using BriraVo.Gore;
 using BriraVo.MenuSystem.CharacterSelection;
 using BriraVo.Dialog;
 using BriraVo.Sprites.Fonts;
@@ -340,6 +339,10 @@ namespace BriraVo
 
 
             input.preUpdate();
+            if (!input.currentGamePads[0].IsConnected)
+            {
+                input.mapKeysToPad(0, !titleScreen.active && !characterScreen.active && !pause);
+            }
 
             // Milliseconds is only the millisecond part of the TimeSpan, so a step of a second or
             // more loses its whole seconds.

@@ -64,7 +64,7 @@ namespace BriraVo
             menus = new BaseMenu[5];
             menus[MENU_INDEX_MAIN] = new MainMenu(font, titleText.height / 2);
             menus[MENU_INDEX_RECENT_QUEST] = new RecentQuestMenu(font,smallFont, titleText.height / 2);
-            menus[MENU_INDEX_SELECT_QUEST] = new QuestSelection.SelectQuestMenu(font);
+            menus[MENU_INDEX_SELECT_QUEST] = new MenuSystem.QuestSelection.SelectQuestMenu(font);
             menus[MENU_INDEX_EXTRAS] = new ExtrasMenu(font,smallFont, titleText.height / 2);
             menus[MENU_INDEX_OPTIONS] = new OptionsMenu(font, titleText.height + 64, 240);
             menuIndex = MENU_INDEX_MAIN;

@@ -43,11 +43,11 @@ namespace BriraVo.Dialog
         /// Static fields initialise in textual order, so portraits and textbox must stay above the
         /// positions that read portraits.width and portraits.height.
         /// </summary>
-        private static Vector2 leftPortraitPos = new Vector2(0, Game1.V_RES - portraits.height);
-        private static Vector2 rightPortraitPos = new Vector2(Game1.H_RES - portraits.width, Game1.V_RES - portraits.height);
+        private static Vector2 leftPortraitPos = new Vector2(0, Main.screenHeight - portraits.height);
+        private static Vector2 rightPortraitPos = new Vector2(Main.screenWidth - portraits.width, Main.screenHeight - portraits.height);
         public static Vector2 leftTextPos = new Vector2(portraits.width * 0.75f, textY);
         public static Vector2 rightTextPos = new Vector2(textMargin, textY);
-        public static int textWidth = (int)(Game1.H_RES - portraits.width / 2f - 200);
+        public static int textWidth = (int)(Main.screenWidth - portraits.width / 2f - 200);
         public static Vector2 textboxPos = new Vector2(0, 345);
 
         public TimedText text;

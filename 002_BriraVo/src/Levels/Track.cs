@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using BriraVo.Sprites;
 using BriraVo.Util;
 using BriraVo.HUD;
-using BriraVo.MenuSystem.GameScreen;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using BriraVo.Levels.Arenas;

@@ -21,12 +21,12 @@ namespace BriraVo.Levels {
             this.trackName = trackName;
             // Centered once at construction; the scale constant must match the one passed to
             // DrawString or the text drifts off center.
-            center = new Vector2 ( ( BriraVo.MenuSystem.BaseMenu.SCREEN_WIDTH - font.getStringWidth ( trackName ) * scale ) / 2 , ( BriraVo.MenuSystem.BaseMenu.SCREEN_HEIGHT - font.height * scale ) / 2 );
+            center = new Vector2 ( ( Main.screenWidth - font.getStringWidth ( trackName ) * scale ) / 2 , ( Main.screenHeight - font.height * scale ) / 2 );
         }
 
         public override void DrawScreen ( SpriteBatch batch ) {
             // Alpha falls as maskAmount rises, so the text vanishes when the mask is full.
-            font.DrawString ( batch , center , BaseMenu.SCREEN_WIDTH , trackName, Color.White * (1-maskAmount), scale );
+            font.DrawString ( batch , center , Main.screenWidth , trackName, Color.White * (1-maskAmount), scale );
         }
     }
 }

@@ -107,19 +107,19 @@ namespace BriraVo.Levels
                     do
                     {
                         unlockedEspionageIndex = Distributions.getRandomGenerator().Next(Main.saveData.espionageUnlocked.Length);
-                    } while (Main.saveData.isExtraUnlocked(ExtrasSubMenu.X_ESPIONAGE, unlockedEspionageIndex));
+                    } while (Main.saveData.isExtraUnlocked(Ring.ICON_TYPE_ESPIONAGE, unlockedEspionageIndex));
                     
                     espiMessage = EspionageScreen.names[unlockedEspionageIndex] + " discovered!";
                     // Centers the icon and message together, where 64 is the space kept for the
                     // icon.
-                    letterPos = new Vector2((TitleScreen.WIDTH - (Main.allAccessFont.getStringWidth(espiMessage) + 64f)) / 2f, 540);
+                    letterPos = new Vector2((Main.screenWidth - (Main.allAccessFont.getStringWidth(espiMessage) + 64f)) / 2f, 540);
                     letterTextPos = letterPos + new Vector2(80, -32);
                     // A count of zero means this is the player's first letter, so the extra hint
                     // is shown.
                     if (Main.saveData.getEspionageCount() <= 0) //unlocked more means didnt find the first, so dont send
                     {
                         this.isFirstEspiUnlocked = true;
-                        firstEspiUnlockedPos = new Vector2((TitleScreen.WIDTH - Main.allAccessFont.getStringWidth(firstEspiUnlockedMessage)) / 2f, letterTextPos.Y + Main.allAccessFont.height);
+                        firstEspiUnlockedPos = new Vector2((Main.screenWidth - Main.allAccessFont.getStringWidth(firstEspiUnlockedMessage)) / 2f, letterTextPos.Y + Main.allAccessFont.height);
                     }
 
                     // Marked unlocked here; the dirty flag below causes the save.
@@ -292,7 +292,7 @@ namespace BriraVo.Levels
 
             if (this.espionageEvent)
             {
-                Ring.icons[ExtrasSubMenu.X_ESPIONAGE].DrawAtPosition(batch, letterPos, Color.White, this.unlockedEspionageIndex);
+                Ring.icons[Ring.ICON_TYPE_ESPIONAGE].DrawAtPosition(batch, letterPos, Color.White, this.unlockedEspionageIndex);
                 Main.allAccessFont.DrawShadowString(batch, letterTextPos, 0, this.espiMessage, Color.White);
 
                 if (this.isFirstEspiUnlocked)

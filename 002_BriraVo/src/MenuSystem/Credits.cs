@@ -86,12 +86,12 @@ namespace BriraVo.MenuSystem
                     height += (useLarge[i]) ? largeFont.height : smallFont.height;
                 }
             }
-            height = (Main.gameDefaultResY - height) / 2f;
+            height = (Main.screenHeight - height) / 2f;
             for (int i = 0; i < text.Length; i++)
             {
                 // Each line is centred horizontally using the width of the font it will be drawn
                 // in.
-                textPos[i] = new Vector2(((int)Main.gameDefaultResX - ((useLarge[i]) ? largeFont.getStringWidth(text[i]) : smallFont.getStringWidth(text[i]))) / 2f,
+                textPos[i] = new Vector2(((int)Main.screenWidth - ((useLarge[i]) ? largeFont.getStringWidth(text[i]) : smallFont.getStringWidth(text[i]))) / 2f,
                     height);
 
                 if (text[i].Equals(""))

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using BriraVo.Sprites;
 using BriraVo.Util;
-using BriraVo.GameBase;
 
 namespace BriraVo.MenuSystem
 {

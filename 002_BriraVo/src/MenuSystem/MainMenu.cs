@@ -43,30 +43,30 @@ namespace BriraVo.MenuSystem
             {
                 Main.setDemo();
                 // The cast relies on TitleScreen keeping a RecentQuestMenu at that index.
-                RecentQuestMenu rM = (RecentQuestMenu)m.titleScreen.menus[TitleScreen.INDEX_RECENT_QUEST];
+                RecentQuestMenu rM = (RecentQuestMenu)m.titleScreen.menus[TitleScreen.MENU_INDEX_RECENT_QUEST];
                 // The quest list is filled before reset.
                 rM.setQuests();
                 rM.reset();
-                m.titleScreen.menuIndex = TitleScreen.INDEX_RECENT_QUEST;
+                m.titleScreen.menuIndex = TitleScreen.MENU_INDEX_RECENT_QUEST;
             }
             else if (selectedIndex == INDEX_PLAY_NAMED)
             {
                 Main.setDemo();
-                SelectQuestMenu sqM = (SelectQuestMenu)m.titleScreen.menus[TitleScreen.INDEX_QUEST_SELECTION];
+                SelectQuestMenu sqM = (SelectQuestMenu)m.titleScreen.menus[TitleScreen.MENU_INDEX_SELECT_QUEST];
                 sqM.reset();
                 // Only the player who selected controls the quest-name menu.
                 sqM.playerInControl = whoSelectedIndex;
-                m.titleScreen.menuIndex = TitleScreen.INDEX_QUEST_SELECTION;
+                m.titleScreen.menuIndex = TitleScreen.MENU_INDEX_SELECT_QUEST;
             }
             else if (selectedIndex == INDEX_EXTRAS)
             {
-                m.titleScreen.menuIndex = TitleScreen.INDEX_EXTRAS_MENU;
+                m.titleScreen.menuIndex = TitleScreen.MENU_INDEX_EXTRAS;
             }
             else if (selectedIndex == INDEX_OPTIONS)
             {
-                ((OptionsMenu)m.titleScreen.menus[TitleScreen.INDEX_OPTIONS_MENU]).loadMenuData();
+                ((OptionsMenu)m.titleScreen.menus[TitleScreen.MENU_INDEX_OPTIONS]).loadMenuData();
                 // The options data is loaded before the menu is shown.
-                m.titleScreen.menuIndex = TitleScreen.INDEX_OPTIONS_MENU;
+                m.titleScreen.menuIndex = TitleScreen.MENU_INDEX_OPTIONS;
             }
             else if (selectedIndex == INDEX_QUIT)
             {

@@ -326,7 +326,7 @@ namespace BriraVo.MenuSystem
             {
                 if (i == modifyingIndex)
                 {
-                    items[i].DrawHighlighted(batch, font, position);
+                    items[i].DrawHighlighted(batch, font, position, 0);
                 }
                 else
                 {

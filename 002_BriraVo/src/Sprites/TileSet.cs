@@ -11,6 +11,20 @@ namespace BriraVo.Sprites {
         public const float DEFAULT_TILE_HEIGHT = 72;
         public const int DEFAULT_TILE_WIDTH_INT = 72;
         public const int DEFAULT_TILE_HEIGHT_INT = 72;
+        /// <summary>
+        /// Sheet grids, eight tiles to a row (the W values are the rows, the H values the
+        /// columns, as Zone passes them): nature 22 x 8, town 21 x 8, castle 11 x 8.
+        /// </summary>
+        public const int LITTLE_TILE_W_NATURE = 22, LITTLE_TILE_H_NATURE = 8;
+        public const int LITTLE_TILE_W_TOWN = 21, LITTLE_TILE_H_TOWN = 8;
+        public const int LITTLE_TILE_W_CASTLE = 11, LITTLE_TILE_H_CASTLE = 8;
+        /// <summary>
+        /// Tile counts: BIG_TILE_NUM for the nature set, SMALL_TILE_NUM_NATURE for the town set
+        /// (Zone sizes the town flags with it) and SMALL_TILE_NUM_CASTLE for the castle set.
+        /// </summary>
+        public const int BIG_TILE_NUM = LITTLE_TILE_W_NATURE * LITTLE_TILE_H_NATURE;
+        public const int SMALL_TILE_NUM_NATURE = LITTLE_TILE_W_TOWN * LITTLE_TILE_H_TOWN;
+        public const int SMALL_TILE_NUM_CASTLE = LITTLE_TILE_W_CASTLE * LITTLE_TILE_H_CASTLE;
         public bool[] collidable;
 
         public TileSet ( String textureName , int rows , int columns , bool[] collidable )

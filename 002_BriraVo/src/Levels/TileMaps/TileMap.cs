@@ -5,10 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using BriraVo.Sprites.ParticleEffects;
 using BriraVo.Sprites;
-using BriraVo.Gamestates;
-using BriraVo.Category.Editor;
 using BriraVo.Util;
-using BriraVo.Levels.Map;
 using Microsoft.Xna.Framework.Audio;
 using DataTypes;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using BriraVo.Sprites;
-using BriraVo.Levels.Options;
 
 namespace BriraVo.Levels.TileMaps
 {

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 using BriraVo.Dialog;
-using BriraVo.GameBase;
 using BriraVo.Sprites;
 using BriraVo.Sprites.Fonts;
 using BriraVo.Sprites.Players;
@@ -84,7 +83,7 @@ namespace BriraVo.MenuSystem.CharacterSelection
             // Centres the prompt horizontally on the default resolution, at its drawn scale of
             // 0.75. It is static, so each new screen overwrites it with the width measured by its
             // own font.
-            readyMessagePosition = new Vector2((Main.gameDefaultResX - (font.getStringWidth(readyMessage) * readyMessageScale)) / 2f, 600);
+            readyMessagePosition = new Vector2((Main.screenWidth - (font.getStringWidth(readyMessage) * readyMessageScale)) / 2f, 600);
 
             holdTime = 0;
             setHoldTime = 0;

@@ -45,7 +45,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
             popupPos3.X += 30;
             // Centers the whole grid: each ring takes its size plus 8 pixels of spacing, and half
             // a ring is added to move from the grid's edge to the first ring's center.
-            Vector2 ringCenter = new Vector2((Main.SCREEN_WIDTH - gridWidth * (Ring.getWidth() + 8.0f)) / 2 + Ring.getWidth() / 2, (Main.SCREEN_HEIGHT - gridHeight * (Ring.getHeight() + 8.0f)) / 2 + Ring.getHeight() / 2);
+            Vector2 ringCenter = new Vector2((Main.screenWidth - gridWidth * (Ring.getWidth() + 8.0f)) / 2 + Ring.getWidth() / 2, (Main.screenHeight - gridHeight * (Ring.getHeight() + 8.0f)) / 2 + Ring.getHeight() / 2);
 
             InfoPopup popup;
             Vector2 popupPos0 = popupPos1;
@@ -60,7 +60,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
                     // Player entries (index below 4) put their text box on the right and enemies
                     // on the left; index 7 gets its own x offset, and the portrait frame is the
                     // character index.
-                    popup = new InfoPopup(true, font, smallFont, names[jj], text[jj], jj < 4 ? new Vector2(514, 180) : new Vector2(174, 180), Main.SCREEN_WIDTH / 2 - (jj == 7 ? -32 : 25), colors[jj],
+                    popup = new InfoPopup(true, font, smallFont, names[jj], text[jj], jj < 4 ? new Vector2(514, 180) : new Vector2(174, 180), Main.screenWidth / 2 - (jj == 7 ? -32 : 25), colors[jj],
                         ResourceManager.getInstance().getSprite("dialog_portraits"), jj, popupPositions[jj]);
                     rings[jj] = new Ring(popup, 0, jj, i, j, ringCenter);
                 }

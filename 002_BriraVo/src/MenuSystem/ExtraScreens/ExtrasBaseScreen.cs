@@ -25,7 +25,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
 
         public ExtrasBaseScreen(SpriteFontBase font, SpriteFontBase smallFont, string header) : base(font) {
             this.header = header;
-            headerPos = new Vector2((Main.SCREEN_WIDTH - font.getStringWidth(header)) / 2f, 128);
+            headerPos = new Vector2((Main.screenWidth - font.getStringWidth(header)) / 2f, 128);
             this.smallFont = smallFont;
         }
 

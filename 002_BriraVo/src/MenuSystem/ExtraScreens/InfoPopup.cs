@@ -69,7 +69,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
 
             // Header is centred horizontally on the default resolution and sits at a fixed y of
             // 75.
-            this.headerPos = new Vector2((Main.gameDefaultResX - font.getStringWidth(header)) / 2f, 75f);
+            this.headerPos = new Vector2((Main.screenWidth - font.getStringWidth(header)) / 2f, 75f);
             this.textPos = textPos;
             this.textWidth = textWidth;
             this.backgroundImagePos = backgroundImagePos;
@@ -114,7 +114,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
             Vector2 target = new Vector2(114f, top);
             // Counts the tiles that fit between 114-pixel margins on both sides, minus one. Each
             // tile is placed one tile width further right before it is drawn.
-            int width = ((int)Main.gameDefaultResX - ((int)target.X * 2)) / borderTiles.width - 1;
+            int width = ((int)Main.screenWidth - ((int)target.X * 2)) / borderTiles.width - 1;
             for (int i = 0; i < width; i++)
             {
                 target.X += borderTiles.width;

@@ -30,7 +30,7 @@ namespace BriraVo.MenuSystem.QuestSelection {
 
         public SelectQuestMenu(SpriteFontBase font) : base(font, new Vector2(320, 400)) {
             input = new InputField();
-            input.setPos(new Vector2((SCREEN_WIDTH - input.width) / 2, 275));
+            input.setPos(new Vector2((Main.screenWidth - input.width) / 2, 275));
 
             input.textPos.Y += (input.height - font.height) / 2;
             popupPosition.Y = input.textPos.Y;
@@ -39,7 +39,7 @@ namespace BriraVo.MenuSystem.QuestSelection {
             // One flag per keyboard key, with room for 39.
             keyboardEntries = new bool[39];
 
-            headerTopPos = new Vector2((SCREEN_WIDTH - font.getStringWidth(headerTop) * headerTopScale) / 2, 70);
+            headerTopPos = new Vector2((Main.screenWidth - font.getStringWidth(headerTop) * headerTopScale) / 2, 70);
             headerBotPos = new Vector2(headerBotMargin, headerTopPos.Y + font.height * headerTopScale);
 
             reset();
@@ -65,12 +65,12 @@ namespace BriraVo.MenuSystem.QuestSelection {
                 return;
             }
             font.DrawString(batch, headerTopPos, 0, headerTop, selectQuestColorA, headerTopScale);
-            font.DrawString(batch, headerBotPos, SCREEN_WIDTH - headerBotMargin, headerBot, selectQuestColorB, headerBotScale);
+            font.DrawString(batch, headerBotPos, Main.screenWidth - headerBotMargin, headerBot, selectQuestColorB, headerBotScale);
 
             for (int i = 0; i < items.Length; i++) {
                 letterPos.X = position.X + (i % gridWidth) * font.width;
                 letterPos.Y = position.Y + (i / gridWidth) * font.height;
-                font.DrawShadowString(batch, letterPos, SCREEN_WIDTH, items[i].label, i == getSelectedIndex() ? items[i].selectedColor : items[i].deselectedColor, 0.75f);
+                font.DrawShadowString(batch, letterPos, Main.screenWidth, items[i].label, i == getSelectedIndex() ? items[i].selectedColor : items[i].deselectedColor, 0.75f);
             }
 
             input.DrawAtPosition(batch, input.pos);
@@ -79,17 +79,17 @@ namespace BriraVo.MenuSystem.QuestSelection {
             // The cursor switches every 16 updates; the counter wrap at 100000 is a multiple of
             // 32, so the blink keeps its rhythm.
             if (cursorBlink / 16 % 2 == 1) {
-                font.DrawString(batch, new Vector2(input.textPos.X + font.getStringWidth(input.value), input.textPos.Y + 32), SCREEN_WIDTH, "-", Color.Black);
+                font.DrawString(batch, new Vector2(input.textPos.X + font.getStringWidth(input.value), input.textPos.Y + 32), Main.screenWidth, "-", Color.Black);
             }
             #endregion
 
-            font.DrawString(batch, input.textPos, SCREEN_WIDTH, input.value, Color.Black);
+            font.DrawString(batch, input.textPos, Main.screenWidth, input.value, Color.Black);
             Vector2 autoPosition = input.textPos;
             autoPosition.X += font.getStringWidth(input.value);
 
             if (input.autoCompleteValues != null && input.autoCompleteValues.Count > 0) {
                 String lastPart = input.getEndOfAutoWord();
-                font.DrawString(batch, autoPosition, SCREEN_WIDTH, lastPart, Color.Gray);
+                font.DrawString(batch, autoPosition, Main.screenWidth, lastPart, Color.Gray);
                 popupPosition.X = input.textPos.X + font.getStringWidth(input.value + lastPart);
 
                 popup.DrawAtPosition(batch, popupPosition, input.getPopupFrame());

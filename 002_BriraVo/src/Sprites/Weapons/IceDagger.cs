@@ -9,7 +9,6 @@
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
 using BriraVo.Sprites;
-using BriraVo.Shapes;
 using BriraVo.Util;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;

@@ -1,0 +1,8 @@
+using System;
+namespace BriraVo.Sprites.ParticleEffects
+{
+    public class VictoryCoinParticle : Particle
+    {
+        public VictoryCoinParticle(Random random) { }
+    }
+}
