@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using BriraVo;
+using Microsoft.Xna.Framework.Storage;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BriraVo.Tests
+{
+    /// <summary>
+    /// One game for all tests, started as Program starts it, on a thread of its own: its window
+    /// and GL context belong to that thread, so test code is handed to it through Run.
+    /// </summary>
+    public static class GameHost
+    {
+        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        private static Main game;
+
+        static GameHost()
+        {
+            StorageDevice.RootFolder = Path.Combine(Path.GetTempPath(), "briravo-tests-" + Environment.ProcessId);
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action action in work.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            Run(g => { });
+        }
+
+        public static void Run(Action<Main> action)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try
+                    {
+                        if (game == null)
+                        {
+                            game = new Main();
+                            game.RunOneFrame();
+                        }
+                        action(game);
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+    }
+}
