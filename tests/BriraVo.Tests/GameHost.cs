@@ -4,6 +4,9 @@ using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using BriraVo;
+using BriraVo.Util;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
 
@@ -33,6 +36,35 @@ namespace BriraVo.Tests
             thread.IsBackground = true;
             thread.Start();
             Run(g => { });
+        }
+
+        /// <summary>
+        /// Runs whole frames of the game until the condition holds; fails after ten seconds' worth.
+        /// </summary>
+        public static void RunFramesUntil(Main main, Func<bool> condition)
+        {
+            for (int frame = 0; !condition(); frame++)
+            {
+                Assert.True(frame < 600, "the game did not get there");
+                main.RunOneFrame();
+            }
+        }
+
+        /// <summary>
+        /// Input in which pad one has just pressed the given buttons.
+        /// </summary>
+        public static GameInput Press(params Buttons[] buttons)
+        {
+            GameInput input = new GameInput();
+            input.currentGamePads = new GamePadState[Main.MAX_PLAYERS];
+            input.previousGamePads = new GamePadState[Main.MAX_PLAYERS];
+            Buttons pressed = 0;
+            foreach (Buttons b in buttons)
+            {
+                pressed |= b;
+            }
+            input.currentGamePads[0] = new GamePadState(new GamePadThumbSticks(), new GamePadTriggers(), new GamePadButtons(pressed), new GamePadDPad());
+            return input;
         }
 
         public static void Run(Action<Main> action)
