@@ -35,7 +35,6 @@ namespace BriraVo.Tests
             });
             thread.IsBackground = true;
             thread.Start();
-            Run(g => { });
         }
 
         /// <summary>
