@@ -32,7 +32,6 @@ namespace BriraVo.Tests
             });
             thread.IsBackground = true;
             thread.Start();
-            Run(g => { });
         }
 
         public static void Run(Action<Main> action)
