@@ -83,7 +83,7 @@ namespace BriraVo.Dialog
         }
 
         /// <summary>
-        /// A select press of any playing knight completes the running line, or moves on once it
+        /// A select press from any pad completes the running line, or moves on once it
         /// is complete; after the last statement the conversation is completed.
         /// </summary>
         public void update(float elapsedTime, bool[] characterUsage, BasePlayerCharacter[] players, GameInput input)
@@ -93,15 +93,7 @@ namespace BriraVo.Dialog
                 return;
             }
             statements[current].update(elapsedTime);
-            bool select = false;
-            for (int p = 0; p < players.Length; p++)
-            {
-                if (players[p].inUse && input.isButtonPress(players[p].playerIndex, BaseMenu.MENU_SELECT))
-                {
-                    select = true;
-                }
-            }
-            if (!select)
+            if (!input.isButtonPress(BaseMenu.MENU_SELECT))
             {
                 return;
             }
