@@ -8,7 +8,8 @@ namespace BriraVo.Tests
     public class NatureTests
     {
         /// <summary>
-        /// Builds the quest as Main does and lists the frames of every map in its first arena.
+        /// Builds the quest as Main does, lists the frames of every map in its first arena, and resets
+        /// the track so its enemies go back to the pools.
         /// </summary>
         private static List<int> firstArenaFrames(Main main, string questName)
         {
@@ -22,6 +23,7 @@ namespace BriraVo.Tests
                     frames.Add(tile.getFrameIndex());
                 }
             }
+            main.track.reset();
             return frames;
         }
 
