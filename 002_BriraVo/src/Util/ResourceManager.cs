@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using BriraVo.Sprites;
 
 namespace BriraVo.Util
@@ -47,6 +48,18 @@ namespace BriraVo.Util
             { "hud_player_numbers", new[] { 1, 4 } },
         };
 
+        /// <summary>
+        /// Sprites whose callers position them by the top left corner rather than the centre.
+        /// </summary>
+        private static HashSet<string> topLeft = new HashSet<string>
+        {
+            "info_box", "hud_characters", "health_bar", "power_bar", "press_start", "game_over",
+            "press_start_continue", "hud_player_numbers", "continue_token", "weapon_icons",
+            "weapon_icon_selection_ring", "textbox", "dialog_portraits", "victory_background",
+            "victory_heroes", "victory_tower", "victory_crowd", "player_cursors", "score_icons",
+            "loading_image",
+        };
+
         private Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 
         public static ResourceManager getInstance()
@@ -65,6 +78,10 @@ namespace BriraVo.Util
                     grid = new[] { 1, 1 };
                 }
                 sprite = new Sprite(name, grid[0], grid[1], grid.Length > 2 ? grid.Skip(2).ToArray() : null);
+                if (topLeft.Contains(name))
+                {
+                    sprite.center = Vector2.Zero;
+                }
                 sprites[name] = sprite;
             }
             return sprite;
