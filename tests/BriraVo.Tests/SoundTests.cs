@@ -1,7 +1,6 @@
 using System.Reflection;
 using BriraVo.MenuSystem;
 using BriraVo.Util;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -15,25 +14,22 @@ namespace BriraVo.Tests
         {
             GameHost.Run(main =>
             {
-                for (int i = 0; i < 60 && SoundManager.getInstance().noMusicPlaying(); i++)
+                GameHost.RunFramesUntil(main, () => !SoundManager.getInstance().noMusicPlaying());
+                TitleScreen title = main.titleScreen;
+                title.menus[TitleScreen.MENU_INDEX_MAIN].reset();
+                title.menus[TitleScreen.MENU_INDEX_OPTIONS].reset();
+                title.menuActive = true;
+                title.menuIndex = TitleScreen.MENU_INDEX_MAIN;
+                // Main menu down to "Options", then down to "Music Volume", select it and raise it.
+                foreach (Buttons b in new[] { Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.A,
+                    Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.A, Buttons.DPadLeft })
                 {
-                    main.RunOneFrame();
-                }
-                OptionsMenu options = (OptionsMenu)main.titleScreen.menus[TitleScreen.MENU_INDEX_OPTIONS];
-                options.loadMenuData();
-                GameInput input = new GameInput();
-                input.currentGamePads = new GamePadState[Main.MAX_PLAYERS];
-                input.previousGamePads = new GamePadState[Main.MAX_PLAYERS];
-                // Down to "Music Volume", select it, then left raises it by one.
-                foreach (Buttons b in new[] { Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.A, Buttons.DPadLeft })
-                {
-                    input.currentGamePads[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, b);
-                    options.update(main, input);
+                    title.update(main, GameHost.Press(b));
                 }
                 SoundEffectInstance music = (SoundEffectInstance)typeof(SoundManager)
                     .GetField("music", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SoundManager.getInstance());
-                Assert.Equal(6, options.musicIndex);
-                Assert.Equal(0.6f, music.Volume, 3);
+                Assert.Equal(Main.saveData.musicVolume + 1, ((OptionsMenu)title.menus[TitleScreen.MENU_INDEX_OPTIONS]).musicIndex);
+                Assert.Equal((Main.saveData.musicVolume + 1) / 10f, music.Volume, 3);
             });
         }
     }
