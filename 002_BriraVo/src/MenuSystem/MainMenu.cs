@@ -70,6 +70,7 @@ namespace BriraVo.MenuSystem
             }
             else if (selectedIndex == INDEX_QUIT)
             {
+                Main.setDemo();
                 m.Exit();
             }
         }
