@@ -78,7 +78,7 @@ namespace BriraVo.Tests
                         if (game == null)
                         {
                             game = new Main();
-                            game.RunOneFrame();
+                            RunFramesUntil(game, () => Main.saveData != null && SaveManager.getInstance().isDoingNothing());
                         }
                         action(game);
                     }

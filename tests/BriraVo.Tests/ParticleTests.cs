@@ -33,6 +33,7 @@ namespace BriraVo.Tests
                 }
                 Assert.False(item.inUse);
                 Assert.InRange(ticks, 5, 18);
+                main.track.reset();
             });
         }
     }
