@@ -14,6 +14,7 @@ namespace BriraVo.Tests
         {
             GameHost.Run(main =>
             {
+                GameHost.RunFramesUntil(main, () => Main.saveData != null);
                 main.loadTrack("Sprites of the forest");
                 Arena arena = main.track.arenas.First(a => a.maps.Any(m => m.cracks != null && m.cracks.Length > 0));
                 ItemCrack crack = arena.maps.Where(m => m.cracks != null).SelectMany(m => m.cracks).First();
@@ -33,6 +34,7 @@ namespace BriraVo.Tests
                 }
                 Assert.False(item.inUse);
                 Assert.InRange(ticks, 5, 18);
+                main.track.reset();
             });
         }
     }

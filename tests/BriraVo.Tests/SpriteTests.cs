@@ -23,6 +23,7 @@ namespace BriraVo.Tests
                 first.Draw(batch, cam, true);
                 first.Draw(batch, cam, false);
                 batch.End();
+                main.track.reset();
             });
         }
     }

@@ -60,6 +60,7 @@ namespace BriraVo.Tests
                 }
                 GameHost.RunFramesUntil(main, () => !Main.loadingTrackScreen.active);
                 main.reset();
+                main.RunOneFrame();
             });
         }
     }
