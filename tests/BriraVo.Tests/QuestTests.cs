@@ -8,6 +8,7 @@ using BriraVo.Dialog;
 using BriraVo.MenuSystem.CharacterSelection;
 using BriraVo.Sprites;
 using BriraVo.Sprites.Enemies;
+using BriraVo.Sprites.Weapons;
 using BriraVo.Util;
 using DataTypes;
 using Microsoft.Xna.Framework;
@@ -216,6 +217,34 @@ namespace BriraVo.Tests
                 talk(main, arena.finalConversation);
                 GameHost.RunFramesUntil(main, () => track.location == 1 && !knight.isLeaping());
                 Assert.InRange(knight.pos.X, track.arenas[1].arenaPosition, track.arenas[1].arenaPosition + Track.getArenaWidth());
+                finish(main, found);
+            });
+        }
+
+        [Fact]
+        public void SquidHitInksTheEnemyItStrikes()
+        {
+            GameHost.Run(main =>
+            {
+                SaveData found = saved(main);
+                Track track = startQuest(main, "Quest Of The Squid");
+                Arena arena = track.arenas[0];
+                BasePlayerCharacter knight = main.characters[0];
+                GameHost.RunFramesUntil(main, () => knight.isLeaping());
+                talk(main, arena.initialConversation);
+                Assert.True(knight.addWeapon(BaseWeapon.SQUID));
+                tap(main, Keys.OemPlus);
+                Assert.IsType<Squid>(knight.weapon);
+
+                for (int i = 0; i < 60; i++)
+                {
+                    knight.update(tick, false, drag(ButtonState.Pressed), main.characters, arena.arenaPosition);
+                }
+                BaseEnemy foe = arena.enemies[0];
+                foe.pos = knight.pos + new Vector2(60, 0);
+                foe.setPrevPos();
+                knight.update(tick, false, drag(ButtonState.Released), main.characters, arena.arenaPosition);
+                GameHost.RunFramesUntil(main, () => foe.statusInked > 0);
                 finish(main, found);
             });
         }
