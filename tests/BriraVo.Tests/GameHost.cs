@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using BriraVo;
 using BriraVo.Util;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
@@ -64,6 +66,14 @@ namespace BriraVo.Tests
             }
             input.currentGamePads[0] = new GamePadState(new GamePadThumbSticks(), new GamePadTriggers(), new GamePadButtons(pressed), new GamePadDPad());
             return input;
+        }
+
+        /// <summary>
+        /// The track SoundManager is playing, which no game code needs to hand out.
+        /// </summary>
+        public static SoundEffectInstance Music()
+        {
+            return (SoundEffectInstance)typeof(SoundManager).GetField("music", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SoundManager.getInstance());
         }
 
         public static void Run(Action<Main> action)

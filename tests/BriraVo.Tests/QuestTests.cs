@@ -48,9 +48,26 @@ namespace BriraVo.Tests
             return input;
         }
 
-        private static SoundEffectInstance music()
+        /// <summary>
+        /// A second of dragging, as Main updates the HUD and the knight with it.
+        /// </summary>
+        private static void charge(Main main, BasePlayerCharacter knight, Arena arena)
         {
-            return (SoundEffectInstance)typeof(SoundManager).GetField("music", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SoundManager.getInstance());
+            for (int i = 0; i < 60; i++)
+            {
+                main.hud.update(drag(ButtonState.Pressed), tick);
+                knight.update(tick, false, drag(ButtonState.Pressed), main.characters, arena.arenaPosition);
+            }
+        }
+
+        /// <summary>
+        /// Puts the foe just right of the knight and lets go of the drag, striking to the right.
+        /// </summary>
+        private static void strike(Main main, BasePlayerCharacter knight, Arena arena, BaseEnemy foe)
+        {
+            foe.pos = knight.pos + new Vector2(60, 0);
+            foe.setPrevPos();
+            knight.update(tick, false, drag(ButtonState.Released), main.characters, arena.arenaPosition);
         }
 
         /// <summary>
@@ -185,18 +202,12 @@ namespace BriraVo.Tests
                 Assert.Same(knight.weaponCollection[0], knight.weapon);
 
                 // A drag charges, shown by the HUD's power sparks; the release strikes the foe.
-                for (int i = 0; i < 60; i++)
-                {
-                    main.hud.update(drag(ButtonState.Pressed), tick);
-                    knight.update(tick, false, drag(ButtonState.Pressed), main.characters, arena.arenaPosition);
-                }
+                charge(main, knight, arena);
                 Assert.Equal(1, knight.getPowerLevel());
                 Assert.True(box.powerSparks.update(0));
                 BaseEnemy foe = arena.enemies[0];
                 foe.health = 0.01f;
-                foe.pos = knight.pos + new Vector2(60, 0);
-                foe.setPrevPos();
-                knight.update(tick, false, drag(ButtonState.Released), main.characters, arena.arenaPosition);
+                strike(main, knight, arena, foe);
                 Assert.True(knight.weaponBrandished);
                 GameHost.RunFramesUntil(main, () => !foe.inUse);
                 Assert.Equal(1, knight.getKillCount());
@@ -236,14 +247,9 @@ namespace BriraVo.Tests
                 tap(main, Keys.OemPlus);
                 Assert.IsType<Squid>(knight.weapon);
 
-                for (int i = 0; i < 60; i++)
-                {
-                    knight.update(tick, false, drag(ButtonState.Pressed), main.characters, arena.arenaPosition);
-                }
+                charge(main, knight, arena);
                 BaseEnemy foe = arena.enemies[0];
-                foe.pos = knight.pos + new Vector2(60, 0);
-                foe.setPrevPos();
-                knight.update(tick, false, drag(ButtonState.Released), main.characters, arena.arenaPosition);
+                strike(main, knight, arena, foe);
                 GameHost.RunFramesUntil(main, () => foe.statusInked > 0);
                 finish(main, found);
             });
@@ -264,9 +270,9 @@ namespace BriraVo.Tests
                 float mask = first.title.maskAmount;
                 main.RunOneFrame();
                 Assert.Equal(mask, first.title.maskAmount);
-                Assert.Equal(SoundState.Paused, music().State);
+                Assert.Equal(SoundState.Paused, GameHost.Music().State);
                 tap(main, Keys.Space);
-                Assert.Equal(SoundState.Playing, music().State);
+                Assert.Equal(SoundState.Playing, GameHost.Music().State);
                 Assert.NotEqual(mask, first.title.maskAmount);
 
                 knight.health = 0.5f;
@@ -286,7 +292,7 @@ namespace BriraVo.Tests
                 mask = next.title.maskAmount;
                 main.RunOneFrame();
                 Assert.True(next.title.maskAmount < mask);
-                Assert.Equal(SoundState.Playing, music().State);
+                Assert.Equal(SoundState.Playing, GameHost.Music().State);
                 finish(main, found);
             });
         }

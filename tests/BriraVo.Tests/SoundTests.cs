@@ -1,7 +1,5 @@
-using System.Reflection;
 using BriraVo.MenuSystem;
 using BriraVo.Util;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -26,10 +24,8 @@ namespace BriraVo.Tests
                 {
                     title.update(main, GameHost.Press(b));
                 }
-                SoundEffectInstance music = (SoundEffectInstance)typeof(SoundManager)
-                    .GetField("music", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SoundManager.getInstance());
                 Assert.Equal(Main.saveData.musicVolume + 1, ((OptionsMenu)title.menus[TitleScreen.MENU_INDEX_OPTIONS]).musicIndex);
-                Assert.Equal((Main.saveData.musicVolume + 1) / 10f, music.Volume, 3);
+                Assert.Equal((Main.saveData.musicVolume + 1) / 10f, GameHost.Music().Volume, 3);
             });
         }
     }
