@@ -54,7 +54,6 @@ namespace BriraVo.Dialog
             {
                 component = (i == 0) ? new ConversationComponent(rand.Next(), initial)
                     : new ConversationComponent(rand.Next(), component, initial, i == count - 1);
-                component.tones = rand.Next(4);
                 bool hero = component.player == RolePlayer.Hero;
                 List<int> side = hero ? heroes : foes;
                 int speaker = hero ? heroSpeaker : foeSpeaker;
@@ -70,6 +69,7 @@ namespace BriraVo.Dialog
                     speaker = pick;
                 }
                 if (hero) heroSpeaker = speaker; else foeSpeaker = speaker;
+                component.tones = Distributions.getTone(rand.Next(), speaker);
                 statements[i] = new Statement(speaker, PhraseBank.getPhrase(rand.Next(), speaker, component.tones, component.role));
             }
             current = 0;

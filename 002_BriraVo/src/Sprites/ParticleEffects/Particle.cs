@@ -56,7 +56,7 @@ namespace BriraVo.Sprites.ParticleEffects
         /// <summary>
         /// Fades out as its life runs down.
         /// </summary>
-        public virtual void draw(SpriteBatch batch, Sprite sprite, Vector2 offset, Color tint)
+        public virtual void Draw(SpriteBatch batch, Sprite sprite, Vector2 offset, Color tint)
         {
             sprite.Draw(batch, position + offset, 0, rotation, scale, tint * (life / startLife));
         }

@@ -134,7 +134,7 @@ namespace BriraVo.Sprites.ParticleEffects
             {
                 if (particles[i].life > 0)
                 {
-                    particles[i].draw(batch, sprite, offset, tint);
+                    particles[i].Draw(batch, sprite, offset, tint);
                 }
             }
         }

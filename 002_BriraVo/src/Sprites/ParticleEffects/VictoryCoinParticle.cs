@@ -31,7 +31,7 @@ namespace BriraVo.Sprites.ParticleEffects
         /// <summary>
         /// The width follows the flip, narrowing to an edge and widening again.
         /// </summary>
-        public override void draw(SpriteBatch batch, Sprite sprite, Vector2 offset, Color tint)
+        public override void Draw(SpriteBatch batch, Sprite sprite, Vector2 offset, Color tint)
         {
             batch.Draw(sprite.getTexture(), position + offset, sprite.getDrawRect(0), tint, rotation, sprite.center,
                 new Vector2(Math.Abs((float)Math.Cos(flip)), 1) * scale, SpriteEffects.None, 0);
