@@ -45,7 +45,7 @@ namespace BriraVo.Tests
                 foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, Main.cm.RootDirectory, "Dialog"), "*.xnb"))
                 {
                     string name = Path.GetFileNameWithoutExtension(file);
-                    int tone = name.EndsWith("Seroius") ? 2 : System.Array.FindIndex(tones, name.EndsWith);
+                    int tone = System.Array.FindIndex(tones, name.EndsWith);
                     foreach (DataTypes.Phrase phrase in Main.cm.Load<DataTypes.Phrase[]>("Dialog\\" + name))
                     {
                         if (phrase.speaker == 0) toneOfText[phrase.text] = tone;

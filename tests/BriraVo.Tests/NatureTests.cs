@@ -24,6 +24,7 @@ namespace BriraVo.Tests
                 }
             }
             main.track.reset();
+            Assert.Same(main.track.arenas[0], Levels.Track.getCurrentArena());
             return frames;
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using BriraVo.Collisions;
 using BriraVo.HUD;
 using BriraVo.Items;
 using BriraVo.Levels;
@@ -121,7 +122,8 @@ namespace BriraVo.Tests
             main.reset();
             Main.saveData.deepCopy(found);
             SaveManager.getInstance().save();
-            GameHost.RunFramesUntil(main, () => Track.latestTrack.arenas == null);
+            FieldInfo resetPending = typeof(Main).GetField("resetTrackWhenClear", BindingFlags.NonPublic | BindingFlags.Instance);
+            GameHost.RunFramesUntil(main, () => !(bool)resetPending.GetValue(main));
             waitForSave(main);
         }
 
@@ -229,6 +231,76 @@ namespace BriraVo.Tests
                 GameHost.RunFramesUntil(main, () => track.location == 1 && !knight.isLeaping());
                 Assert.InRange(knight.pos.X, track.arenas[1].arenaPosition, track.arenas[1].arenaPosition + Track.getArenaWidth());
                 finish(main, found);
+            });
+        }
+
+        /// <summary>
+        /// A wall reached at the very end of a move, or a corner met head on, stops the knight at a
+        /// real point, and a leap to the left heads left.
+        /// </summary>
+        [Fact]
+        public void WallHitsAndLeapsKeepTheKnightOnCourse()
+        {
+            GameHost.Run(main =>
+            {
+                BasePlayerCharacter knight = main.characters[3];
+                Rectangle[] wall = { new Rectangle(144, 144, 72, 72) };
+                float radius = knight.radius;
+                knight.radius = 30;
+                knight.readyToCollide = true;
+
+                knight.prevPos = new Vector2(58, 180);
+                knight.pos = new Vector2(114, 180);
+                knight.speedDirection = Vector2.UnitX;
+                Assert.True(IntersectionCalculator.stepAll(knight, wall));
+                Assert.Equal(new Vector2(114, 180), knight.pos);
+                Assert.Equal(-Vector2.UnitX, knight.speedDirection);
+
+                knight.prevPos = new Vector2(58, 90);
+                knight.pos = new Vector2(122.5f, 130.5f);
+                Assert.True(IntersectionCalculator.stepAll(knight, wall));
+                Assert.False(float.IsNaN(knight.pos.X) || float.IsNaN(knight.pos.Y));
+
+                knight.leap(new Vector2(500, 300), new Vector2(200, 300), 1.4f);
+                Assert.True(knight.speedDirection.X < 0);
+                knight.radius = radius;
+                knight.reset();
+            });
+        }
+
+        /// <summary>
+        /// A doctor with the knight behind it turns before it attacks, and a crony that runs from
+        /// the knight already faces away when the knight is straight behind it.
+        /// </summary>
+        [Fact]
+        public void FoesTurnTowardOrAwayFromTheKnightBeforeActing()
+        {
+            GameHost.Run(main =>
+            {
+                main.loadTrack("Quest Of The Doctor");
+                Arena arena = main.track.arenas[0];
+                BasePlayerCharacter knight = main.characters[0];
+                Vector2 at = new Vector2(arena.arenaPosition + 600, 400);
+                EnemyDoctor doctor = new EnemyDoctor();
+                doctor.setArenaPos((int)arena.arenaPosition);
+                doctor.inUse = true;
+                knight.inUse = true;
+                for (int i = 0; i < 600; i++)
+                {
+                    doctor.pos = at;
+                    doctor.speed = 0;
+                    doctor.setRotation(0);
+                    knight.pos = at - new Vector2(300, 0);
+                    doctor.update(tick, false, main.characters, new BaseEnemy[0]);
+                    Assert.False(doctor.weaponBrandished);
+                }
+                knight.inUse = false;
+
+                EnemyCrony crony = new EnemyCrony();
+                crony.pos = new Vector2(1000, 500);
+                crony.setRotation(0);
+                Assert.InRange(crony.turn(new Vector2(900, 500), false), -0.001f, 0.001f);
+                main.track.reset();
             });
         }
 

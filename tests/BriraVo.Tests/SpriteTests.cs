@@ -26,5 +26,21 @@ namespace BriraVo.Tests
                 main.track.reset();
             });
         }
+
+        /// <summary>
+        /// A letter the font lacks, after a space, is measured and drawn as a space.
+        /// </summary>
+        [Fact]
+        public void TextWithALetterTheFontLacksIsMeasuredAndDrawn()
+        {
+            GameHost.Run(main =>
+            {
+                Assert.Equal(1, Main.allAccessSmallFont.getStringLineCount("Sir Zo\u00eb", 2000));
+                SpriteBatch batch = new SpriteBatch(main.GraphicsDevice);
+                batch.Begin();
+                Main.allAccessSmallFont.DrawString(batch, Vector2.Zero, 2000, "Sir Zo\u00eb", Color.White);
+                batch.End();
+            });
+        }
     }
 }

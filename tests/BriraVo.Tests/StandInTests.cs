@@ -1,6 +1,7 @@
 using System.IO;
 using BriraVo.MenuSystem;
 using BriraVo.Util;
+using DataTypes;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
@@ -24,6 +25,33 @@ namespace BriraVo.Tests
                 Main.saveData = null;
                 GameHost.RunFramesUntil(main, () => Main.saveData != null && SaveManager.getInstance().isDoingNothing());
 
+                Assert.Equal("Saved Quest", Main.saveData.recentQuests[0]);
+            });
+        }
+
+        /// <summary>
+        /// A save file cut short loads as defaults; choosing the device again after a save reads the
+        /// file rather than writing over it.
+        /// </summary>
+        [Fact]
+        public void DamagedSaveLoadsDefaultsAndAChosenDeviceIsReadAfterASave()
+        {
+            GameHost.Run(main =>
+            {
+                GameHost.RunFramesUntil(main, () => Main.saveData != null && SaveManager.getInstance().isDoingNothing());
+                SaveData kept = Main.saveData;
+                File.WriteAllText(Path.Combine(StorageDevice.RootFolder, "BriraVoSaveContainer", "briravo.xml"), "<?xml version=\"1.0\"?><SaveData><recent");
+                Main.saveData = null;
+                GameHost.RunFramesUntil(main, () => Main.saveData != null && SaveManager.getInstance().isDoingNothing());
+                Assert.NotSame(kept, Main.saveData);
+
+                Main.saveData = kept;
+                Main.saveData.addNewQuest("Saved Quest");
+                SaveManager.getInstance().save();
+                GameHost.RunFramesUntil(main, () => SaveManager.getInstance().isDoingNothing());
+                Main.saveData.addNewQuest("Unsaved Quest");
+                SaveManager.getInstance().selectStorageDevice();
+                GameHost.RunFramesUntil(main, () => SaveManager.getInstance().isDoingNothing());
                 Assert.Equal("Saved Quest", Main.saveData.recentQuests[0]);
             });
         }

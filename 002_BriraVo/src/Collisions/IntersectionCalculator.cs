@@ -242,8 +242,12 @@ namespace BriraVo.Collisions
 		    //http://www.gamedev.net/topic/350755-circlepoint-collision-how-to-find-collision-normal/
 		    float movementMagnitude =  (float) Math.Sqrt(dx * dx + dy * dy);
 
-		    // The move is nonzero here because stepAll returns early when nothing moved, so this
-		    // length is never zero.
+		    // A follow-up sweep after a hit at the very end of a move has no length, so nothing is
+		    // left to collide.
+		    if (movementMagnitude == 0)
+		    {
+		        return null;
+		    }
 		    float oneOverMovmentMag = 1 / movementMagnitude;
 		
 		    //normal
@@ -316,9 +320,16 @@ namespace BriraVo.Collisions
 		            shortestY = bottom;
 			    }
 		    }
+		    // No corner lies within the radius of the path line, so the circle passes them all.
+		    if (nearest == Single.MaxValue)
+		    {
+		        return null;
+		    }
 		    double oneOverRadius = 1.0 / radius;
 		    double magnitude = Math.Sqrt( (shortestX - start.X) * (shortestX - start.X) + (shortestY - start.Y) * (shortestY - start.Y) );
-            double angle = Math.Acos(((shortestX - start.X) * dx + (shortestY - start.Y) * dy)/(movementMagnitude * magnitude));
+            // Rounding can push the cosine just past 1 for a corner straight ahead, so it is kept
+            // within Acos's range.
+            double angle = Math.Acos(Math.Max(-1, Math.Min(1, ((shortestX - start.X) * dx + (shortestY - start.Y) * dy)/(movementMagnitude * magnitude))));
 
             // A corner that the circle already overlaps at the start is ignored.
             if (magnitude < radius)

@@ -93,7 +93,7 @@ namespace BriraVo.Dialog
 
             sympathyAngry = loadDialogFromFile("SympathyAngry");
             sympathyHappy = loadDialogFromFile("SympathyHappy");
-            sympathySerious = loadDialogFromFile("SympathySeroius");
+            sympathySerious = loadDialogFromFile("SympathySerious");
             sympathyShy = loadDialogFromFile("SympathyShy");
 
             statementAngry = loadDialogFromFile("StatementAngry");

@@ -275,9 +275,8 @@ namespace BriraVo.Levels {
 
         public void reset() {
             active = false;
-            // Replaces the static track with an empty one, so the static helpers no longer point
-            // at this track after a reset.
-            latestTrack = new Track();
+            // Publishes this track again, so the static helpers read it while it is replayed.
+            latestTrack = this;
             location = 0;
             musicTrackIndex = -1;
             musicTrackIndexPrev = -1;

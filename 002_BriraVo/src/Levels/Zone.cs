@@ -27,7 +27,7 @@ namespace BriraVo.Levels
         {
             //a default way of making a tileset
             //first we need to obtain the tileset texture and form an array of ints for each tile id
-            zoneSets = new TileSet[tileTextureNames.Length][];
+            zoneSets = new TileSet[tileTextureNames.GetLength(0)][];
 
             for (int i = 0; i < zoneSets.Length; i++)
             {

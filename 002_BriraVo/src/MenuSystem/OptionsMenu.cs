@@ -314,7 +314,6 @@ namespace BriraVo.MenuSystem
                 // Entering modification keys the value row on the selected menu row, which relies
                 // on the INDEX_ constants matching menuList order.
                 modifyingIndex = selectedIndex;
-                deleteIndicator = false;
             }
         }
 

@@ -202,9 +202,9 @@ namespace BriraVo.Sprites
             // 105 and returns to zero height at 1.4 s.
             zVel = -timeInAir * zAcc / 2;
             speed = (float)(distance) / timeInAir;
-            // Atan loses the sign of the x difference, so the direction always points toward
-            // positive x; a leap straight up or down divides by zero.
-            setRotation((float)Math.Atan((leapTo.Y - pos.Y) / (leapTo.X - pos.X)));
+            // Atan2 keeps the sign of the x difference, so a leap to the left heads left; a leap
+            // to the same point gives angle 0 and speed 0.
+            setRotation((float)Math.Atan2(leapTo.Y - pos.Y, leapTo.X - pos.X));
             speedDirection.X = (float)Math.Cos(getRotation());
             speedDirection.Y = (float)Math.Sin(getRotation());
             // A small positive height makes isLeaping true on the next update; zero would mean

@@ -514,9 +514,16 @@ namespace BriraVo.Sprites
                 setPrevPos();
                 this.pos = crossing.newCoor;
                 // The new heading points from the contact point to the corrected position, away
-                // from the tile. If they are the same point, Normalize gives NaN, which update()
-                // later treats as out of bounds.
-                speedDirection = Vector2.Normalize(crossing.newCoor - new Vector2(crossing.collisionX, crossing.collisionY));
+                // from the tile. A hit at the very end of the move leaves them the same point, so
+                // the heading is then reflected off the surface's normal instead.
+                if (crossing.newCoor == new Vector2(crossing.collisionX, crossing.collisionY))
+                {
+                    speedDirection = Vector2.Reflect(speedDirection, new Vector2(crossing.normalX, crossing.normalY));
+                }
+                else
+                {
+                    speedDirection = Vector2.Normalize(crossing.newCoor - new Vector2(crossing.collisionX, crossing.collisionY));
+                }
                 currentTileCollision = true;
                 faceForward();
             }
@@ -667,7 +674,7 @@ namespace BriraVo.Sprites
         {
             if (repel)
             {
-                point = this.pos - point;
+                point = this.pos + (this.pos - point);
             }
 
             float dxZeroCorrection = 0;

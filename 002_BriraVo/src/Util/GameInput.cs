@@ -85,6 +85,11 @@ namespace BriraVo.Util
                 Mouse.SetPosition((int)Main.screenCenter.X, (int)Main.screenCenter.Y);
 
             }
+            if (currentMouse.RightButton == ButtonState.Pressed && previousMouse.RightButton != ButtonState.Pressed)
+            {
+                mouseClickRight.X = currentMouse.X;
+                mouseClickRight.Y = currentMouse.Y;
+            }
 
 
             //go through the array for the players
@@ -361,8 +366,8 @@ namespace BriraVo.Util
                 }
             }
 
-            // The left mouse button drives the right stick and the right button drives the left
-            // stick.
+            // GamePadThumbSticks takes the left stick first, so the left mouse button drives the
+            // left stick, the one the game reads, and the right button drives the right stick.
             GamePadThumbSticks gamePadThumbs = new GamePadThumbSticks(rightStick, leftStick);
             GamePadState newState = new GamePadState(gamePadThumbs,
                 new GamePadTriggers(), gamePadButtons, padDpad);

@@ -225,6 +225,7 @@ namespace BriraVo.Util
                         // IOException is swallowed, so a failed save still hides the saving screen
                         // and returns to idle.
                         state = SavingState.DoingNothing;
+                        operation = OP_NONE;
                     }
                     #endregion
                     break;
@@ -276,11 +277,16 @@ namespace BriraVo.Util
                             }
                         }
                     }
-                    catch (IOException error)
+                    catch (Exception error) when (error is IOException || error is InvalidOperationException)
                     {
-                        // On an IOException Main.saveData keeps whatever value it had before this
-                        // load.
+                        // On an IOException, or a damaged file that XmlSerializer cannot read,
+                        // Main.saveData keeps whatever value it had before this load, or defaults
+                        // if it had none.
                         Console.WriteLine(error.StackTrace);
+                        if (Main.saveData == null)
+                        {
+                            Main.saveData = new SaveData();
+                        }
                     }
                     finally
                     {
@@ -290,8 +296,6 @@ namespace BriraVo.Util
 
                         Main.loadingScreen.active = false;
                         state = SavingState.DoingNothing;
-                        // Only the load path clears operation; the save path leaves it set to
-                        // OP_SAVE.
                         operation = OP_NONE;
                     }
                     break;

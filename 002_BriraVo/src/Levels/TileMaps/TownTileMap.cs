@@ -564,8 +564,9 @@ namespace BriraVo.Levels.TileMaps
                         }
                     }
                 }
-                // The flag is reset so the next crack runs the search again.
+                // The flag and the count are reset so the next crack runs the search again.
                 placed = false;
+                placeCount = 0;
             }
         }
 

@@ -344,7 +344,7 @@ namespace BriraVo.MenuSystem.CharacterSelection
                     int contX;
                     for (contX = 0; contX < Main.MAX_PLAYERS; contX++)
                     {
-                        if (cursorEnabled[contX])
+                        if (cursorFrozen[contX])
                         {
                             curCharIndex = this.getCharacter(contX);
                             main.characters[curCharIndex].inUse = true;

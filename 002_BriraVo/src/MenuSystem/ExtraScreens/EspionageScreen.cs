@@ -139,7 +139,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
                                               null,
                                               new int[] {125, 140, 415, 430},
                                               new int[] {165, 178},
-                                              new int[] {282, 300},
+                                              new int[] {281, 299},
                                               null,
                                               null,
                                               null,

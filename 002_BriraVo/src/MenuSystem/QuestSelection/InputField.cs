@@ -74,7 +74,7 @@ namespace BriraVo.MenuSystem.QuestSelection
             // start of a word.
             if (value.Length == 0) return true;
             int previousLetterLookup = value.Length - 2;
-            if (previousLetterLookup < 0) return false;
+            if (previousLetterLookup < 0) return true;
             return (value[previousLetterLookup] == ' ');
 
         }

@@ -348,7 +348,7 @@ namespace BriraVo.Sprites.Enemies
                 // Attacks when roughly facing the nearest player within 750 units (750 squared is
                 // 562500), with a 1 in 60 chance each frame. If closest is -1, diff stays 500, so
                 // players is not indexed.
-                if (!freezeForDialog && !isDying() && diff < 0.025
+                if (!freezeForDialog && !isDying() && Math.Abs(diff) < 0.025
                     && Vector2.DistanceSquared(players[closest].pos, pos) < 562500f && localRnd.Next(60) == 0)
                 {
                     attack();
@@ -391,7 +391,7 @@ namespace BriraVo.Sprites.Enemies
                 }
                 // Attacks within 650 units (650 squared is 422500), with a 1 in 120 chance each
                 // frame.
-                if (!freezeForDialog && !isDying() && diff < 0.075
+                if (!freezeForDialog && !isDying() && Math.Abs(diff) < 0.075
                     && Vector2.DistanceSquared(players[closest].pos, pos) < 422500f && localRnd.Next(120) == 0)
                 {
                     attack();

@@ -63,7 +63,7 @@ namespace BriraVo.Sprites.Fonts
 
         /// <summary>
         /// Mirrors the layout walk of DrawString without drawing so the two agree on where lines
-        /// break. Null or empty text gives 0 lines, and a wrap width below 1 gives 1.
+        /// break. Null or empty text gives 0 lines, and a wrap width below 1 means no wrapping.
         /// </summary>
         public int getStringLineCount(string text, int wrapAtLength, float scale)
         {
@@ -75,11 +75,6 @@ namespace BriraVo.Sprites.Fonts
             {
                 return 0;
             }
-            if (wrapAtLength < 1)
-            {
-                return 1;
-            }
-
             Vector2 cursor = Vector2.Zero;
             Vector2 position = Vector2.Zero;
             int runningLines = 1;
@@ -98,9 +93,9 @@ namespace BriraVo.Sprites.Fonts
                     runningLines++;
                     continue;
                 }
-                // Control characters and anything past 128 are shown as a space, so an unknown
+                // Control characters and anything past 127 are shown as a space, so an unknown
                 // character still takes up room instead of indexing outside the table.
-                if (c < ' ' || c > 128)
+                if (c < ' ' || c > 127)
                 {
                     c = ' ';
                 }
@@ -128,9 +123,9 @@ namespace BriraVo.Sprites.Fonts
                     {
                         nextIndex = text.Length;
                     }
-                    // The measured slice starts at the breaking character itself and uses unscaled
-                    // widths, even when scale is not 1.
-                    int nextWidth = getStringWidth(text.Substring(i, nextIndex - i));
+                    // The breaking character is already in cursor, so the measured slice starts after
+                    // it and is scaled like the cursor.
+                    int nextWidth = (int)(getStringWidth(text.Substring(i + 1, nextIndex - i - 1)) * scale);
                     if (cursor.X + nextWidth - position.X >= wrapAtLength)
                     {
                         cursor.X = position.X;
@@ -143,8 +138,7 @@ namespace BriraVo.Sprites.Fonts
         }
 
         /// <summary>
-        /// Sums widths with no range check, so a character below the space character or past the
-        /// table throws.
+        /// Characters the table lacks are measured as a space, as DrawString draws them.
         /// </summary>
         public int getStringWidth(string text)
         {
@@ -156,7 +150,12 @@ namespace BriraVo.Sprites.Fonts
 
             for (int i = 0; i < text.Length; i++)
             {
-                stringWidth += widthValues[text[i] - ASCII_OFFSET];
+                char c = text[i];
+                if (c < ' ' || c > 127)
+                {
+                    c = ' ';
+                }
+                stringWidth += widthValues[c - ASCII_OFFSET];
             }
 
             return stringWidth;
@@ -254,7 +253,7 @@ namespace BriraVo.Sprites.Fonts
                     cursor.Y += height * scale;
                     continue;
                 }
-                if (c < ' ' || c > 128)
+                if (c < ' ' || c > 127)
                 {
                     c = ' ';
                 }
@@ -276,7 +275,7 @@ namespace BriraVo.Sprites.Fonts
                     {
                         nextIndex = endString.Length;
                     }
-                    int nextWidth = getStringWidth(endString.Substring(i, nextIndex - i));
+                    int nextWidth = (int)(getStringWidth(endString.Substring(i + 1, nextIndex - i - 1)) * scale);
                     if (cursor.X + nextWidth - position.X >= wrapAtLength)
                     {
                         cursor.X = position.X;
@@ -323,7 +322,7 @@ namespace BriraVo.Sprites.Fonts
 
         public static void Texture2Image(Texture2D texture, string filename)
         {
-            using (System.IO.Stream stream = System.IO.File.OpenWrite(filename))
+            using (System.IO.Stream stream = System.IO.File.Create(filename))
             {
                 texture.SaveAsPng(stream, texture.Width, texture.Height);
             }
