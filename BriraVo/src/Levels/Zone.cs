@@ -46,7 +46,7 @@ namespace BriraVo.Levels
             //the forest tileset has a bunch of inactive tiles in it, just like the other ones
             //so we have to declare a list of inactive tiles ids for it
             bool[] noEmitNature = new bool[TileSet.BIG_TILE_NUM];
-            bool[] natureTileConfig = new bool[TileSet.SMALL_TILE_NUM_NATURE];
+            bool[] townTileConfig = new bool[TileSet.SMALL_TILE_NUM_TOWN];
             bool[] castleInactiveTiles = new bool[TileSet.SMALL_TILE_NUM_CASTLE];
 
             for (int i = 0; i < noEmitNature.Length; i++)
@@ -55,10 +55,10 @@ namespace BriraVo.Levels
                 noEmitNature[i] = i >= 32 && i < 176;
             }
 
-            for (int i = 0; i < natureTileConfig.Length; i++)
+            for (int i = 0; i < townTileConfig.Length; i++)
             {
-                natureTileConfig[i] = i >= 24 && i < 136 ||
-                                      i == 2;
+                townTileConfig[i] = i >= 24 && i < 136 ||
+                                    i == 2;
             }
             for (int i = 0; i < castleInactiveTiles.Length; i++)
             {
@@ -74,7 +74,7 @@ namespace BriraVo.Levels
                 zoneSets[i][TILESET_INDEX_NATURE] = new TileSet(tileTextureNames[i, 0], TileSet.LITTLE_TILE_W_NATURE, TileSet.LITTLE_TILE_H_NATURE, ids, noEmitNature);
                     
                //we can stack tiles a little bit on the intersection tiles so we must declare the tile config for intersection tiles
-               zoneSets[i][TILESET_INDEX_TOWN] = new TileSet(tileTextureNames[i, 1], TileSet.LITTLE_TILE_W_TOWN, TileSet.LITTLE_TILE_H_TOWN, natureTileConfig);
+               zoneSets[i][TILESET_INDEX_TOWN] = new TileSet(tileTextureNames[i, 1], TileSet.LITTLE_TILE_W_TOWN, TileSet.LITTLE_TILE_H_TOWN, townTileConfig);
                 
                 zoneSets[i][TILESET_INDEX_CASTLE] = new TileSet(tileTextureNames[i, 2], TileSet.LITTLE_TILE_W_CASTLE, TileSet.LITTLE_TILE_H_CASTLE, castleInactiveTiles);
 

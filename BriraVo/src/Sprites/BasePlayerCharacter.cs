@@ -91,7 +91,7 @@ namespace BriraVo.Sprites
 
         public BasePlayerCharacter(string textureName, int characterIndex) : base(textureName, damageMultipliers[characterIndex], true, true, false) {
             this.characterIndex = characterIndex;
-            continues = 2;
+            continues = DEFAULT_CONTINUES;
             baronKilled = false;
             drawChargeSparks = false;
             killCount = 0;
@@ -201,7 +201,7 @@ namespace BriraVo.Sprites
             // Chosen so the arc lands after timeInAir: with zAcc -150 and 1.4 s, zVel starts at
             // 105 and returns to zero height at 1.4 s.
             zVel = -timeInAir * zAcc / 2;
-            speed = (float)(distance) / timeInAir;
+            speed = distance / timeInAir;
             // Atan2 keeps the sign of the x difference, so a leap to the left heads left; a leap
             // to the same point gives angle 0 and speed 0.
             setRotation((float)Math.Atan2(leapTo.Y - pos.Y, leapTo.X - pos.X));
@@ -410,7 +410,7 @@ namespace BriraVo.Sprites
                 SoundManager.getInstance().playSoundEffect("death_hero");
             }
             deathCount++;
-            isDyingCounter = 180;
+            isDyingCounter = deathCounterValue;
         }
 
         public void reset() {

@@ -23,7 +23,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace BriraVo.Sprites
 {
     /// <summary>
-    /// Abstracts out the commonalities of our CharacterCharacters and Enemies, the two major types of GameEntities.
+    /// Abstracts out the commonalities of our PlayerCharacters and Enemies, the two major types of GameEntities.
     /// </summary>
     public abstract class CollidableGameEntity : GameEntity
     {
@@ -193,7 +193,7 @@ namespace BriraVo.Sprites
         /// </summary>
         public bool isIntersectingAnything(List<Rectangle> tiles)
         {
-            float right, left, top, bottom, x, y, dx, dy, radis;
+            float right, left, top, bottom, x, y, dx, dy, radiusSquared;
 
             foreach (Rectangle tile in tiles)
             {
@@ -205,8 +205,8 @@ namespace BriraVo.Sprites
                 y = (pos.Y < top) ? top : ((pos.Y > bottom) ? bottom : pos.Y);
                 dx = x - pos.X;
                 dy = y - pos.Y;
-                radis = radius * radius;
-                if (dx * dx + dy * dy <= radis)
+                radiusSquared = radius * radius;
+                if (dx * dx + dy * dy <= radiusSquared)
                 {
                     return true;
                 }
@@ -462,9 +462,9 @@ namespace BriraVo.Sprites
             if (this.isItem && !((ItemBlob)this).growing)
             {
                 bool leftBound = pos.X - radius <= arenaPosition;
-                bool rightBound = pos.X + radius >= arenaPosition + 1280;
+                bool rightBound = pos.X + radius >= arenaPosition + Main.screenWidth;
                 bool topBound = pos.Y - radius < 0;
-                bool bottomBound = pos.Y + radius > 720;
+                bool bottomBound = pos.Y + radius > Main.screenHeight;
                 if (leftBound || rightBound || topBound || bottomBound)
                 {
                     // At a corner, one horizontal and one vertical reflection both apply.
@@ -632,7 +632,7 @@ namespace BriraVo.Sprites
             if (weaponHaver.weapon.brandished && !weaponHaver.isStatusEffected() && !weaponHaver.isDying() && !prevHit)
             {
                 int length = weaponHaver.weapon.reach;
-                bool distance = (this.pos - weaponHaver.pos).Length() <= (this.radius + length + weaponHaver.radius);
+                bool withinReach = (this.pos - weaponHaver.pos).Length() <= (this.radius + length + weaponHaver.radius);
                 // Direction from the wielder to this entity, in the range 0 to 2π.
                 float angleFromHold = (float)Math.Atan2(this.pos.Y - weaponHaver.pos.Y, this.pos.X - weaponHaver.pos.X);
                 if (angleFromHold < 0)
@@ -643,9 +643,9 @@ namespace BriraVo.Sprites
                 // Smallest angle between that direction and the wielder's facing, allowing for
                 // wrap-around. The hit arc is ±0.5 rad. This assumes getRotation() is also in the
                 // range 0 to 2π.
-                bool angle = (float)Math.PI - Math.Abs(Math.Abs(angleFromHold - weaponHaver.getRotation()) - (float)Math.PI) < 0.5f;
+                bool withinArc = (float)Math.PI - Math.Abs(Math.Abs(angleFromHold - weaponHaver.getRotation()) - (float)Math.PI) < 0.5f;
 
-                currHit = distance && angle;
+                currHit = withinReach && withinArc;
             }
             
             return currHit;

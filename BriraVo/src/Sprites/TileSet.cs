@@ -19,11 +19,11 @@ namespace BriraVo.Sprites {
         public const int LITTLE_TILE_W_TOWN = 21, LITTLE_TILE_H_TOWN = 8;
         public const int LITTLE_TILE_W_CASTLE = 11, LITTLE_TILE_H_CASTLE = 8;
         /// <summary>
-        /// Tile counts: BIG_TILE_NUM for the nature set, SMALL_TILE_NUM_NATURE for the town set
+        /// Tile counts: BIG_TILE_NUM for the nature set, SMALL_TILE_NUM_TOWN for the town set
         /// (Zone sizes the town flags with it) and SMALL_TILE_NUM_CASTLE for the castle set.
         /// </summary>
         public const int BIG_TILE_NUM = LITTLE_TILE_W_NATURE * LITTLE_TILE_H_NATURE;
-        public const int SMALL_TILE_NUM_NATURE = LITTLE_TILE_W_TOWN * LITTLE_TILE_H_TOWN;
+        public const int SMALL_TILE_NUM_TOWN = LITTLE_TILE_W_TOWN * LITTLE_TILE_H_TOWN;
         public const int SMALL_TILE_NUM_CASTLE = LITTLE_TILE_W_CASTLE * LITTLE_TILE_H_CASTLE;
         public bool[] collidable;
 

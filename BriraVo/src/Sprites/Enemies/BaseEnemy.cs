@@ -263,7 +263,7 @@ namespace BriraVo.Sprites.Enemies
                 base.Draw(batch, cam);
                 if (this.justHit > 0)
                 {
-                    healthPie.Draw(batch, this.pos - cam.getPos(), (float)this.health, justHit);
+                    healthPie.Draw(batch, this.pos - cam.getPos(), this.health, justHit);
                 }
 
             }

@@ -12,7 +12,7 @@ namespace BriraVo.Sprites.Enemies {
         public int activelyTurning;
 
         public EnemyBaron ()
-            : base ( 3, 0.0025f ) {
+            : base ( BaseEnemy.BARON, 0.0025f ) {
                 isBaron = true;
                 radius = 33;
                 attackSpeed = switchTime;

@@ -15,7 +15,7 @@ namespace BriraVo.Sprites.Enemies
         /// Constructor for the EnemyKnight
         /// </summary>
         public EnemyKnight()
-            : base (1, 0.025f)
+            : base (BaseEnemy.KNIGHT, 0.025f)
         {
             mass = 2f;
             radius = 32f;

@@ -99,9 +99,9 @@ namespace BriraVo.Sprites.Fonts
                 {
                     c = ' ';
                 }
-                // i % 5 picks one of the five copies of the glyph by its position in the string,
+                // i % NUMBER_OF_DUPLICATES picks one of the five copies of the glyph by its position in the string,
                 // so repeated letters cycle through their variants.
-                index = (c - ASCII_OFFSET) * NUMBER_OF_DUPLICATES + i % 5;
+                index = (c - ASCII_OFFSET) * NUMBER_OF_DUPLICATES + i % NUMBER_OF_DUPLICATES;
                 drawRect.Width = widthValues[c - ASCII_OFFSET];
                 // The source rectangle is narrowed to the glyph width and centred in its cell, so
                 // a 20 pixel glyph in a 64 pixel cell starts 22 pixels in.
@@ -257,7 +257,7 @@ namespace BriraVo.Sprites.Fonts
                 {
                     c = ' ';
                 }
-                index = (c - ASCII_OFFSET) * NUMBER_OF_DUPLICATES + i % 5;
+                index = (c - ASCII_OFFSET) * NUMBER_OF_DUPLICATES + i % NUMBER_OF_DUPLICATES;
                 drawRect.Width = widthValues[c - ASCII_OFFSET];
                 drawRect.X = index % columns * width + (width - drawRect.Width) / 2;
                 drawRect.Y = index / columns * height;
@@ -298,16 +298,16 @@ namespace BriraVo.Sprites.Fonts
         }
 
         /// <summary>
-        /// Returns the position of the first space, hyphen or newline after c, or -1 if there is
+        /// Returns the position of the first space, hyphen or newline after charIndex, or -1 if there is
         /// none.
         /// </summary>
-        protected int nextLineBreakIndex(string str, int c)
+        protected int nextLineBreakIndex(string str, int charIndex)
         {
             int index;
             int lowestIndex = str.Length + 1;
             for (int i = 0; i < LINE_BREAKERS.Length; i++)
             {
-                index = str.IndexOf(LINE_BREAKERS[i], c + 1);
+                index = str.IndexOf(LINE_BREAKERS[i], charIndex + 1);
                 if (index >= 0 && index < lowestIndex)
                 {
                     lowestIndex = index;
@@ -343,9 +343,9 @@ namespace BriraVo.Sprites.Fonts
             {
                 for (int k = 0; k < fontTexture.Width; k += width * NUMBER_OF_DUPLICATES)
                 {
-                    int maxMax = 0;
+                    int widestLeft = 0;
                     int resultWidth = 0;
-                    int maxSave = 0;
+                    int widestRight = 0;
                     for (int l = 0; l < NUMBER_OF_DUPLICATES; l++)
                     {
                         int x = k + l * width + width / 2;
@@ -358,13 +358,13 @@ namespace BriraVo.Sprites.Fonts
                             for (int n = 0; n < height && (!exitLeft || !exitRight); n++)
                             {
                                 int index = x - m;
-                                int index2 = j + n;
-                                if (!dataArray[index + index2 * fontTexture.Width].Equals(Color.Transparent))
+                                int pixelY = j + n;
+                                if (!dataArray[index + pixelY * fontTexture.Width].Equals(Color.Transparent))
                                 {
                                     exitLeft = true;
                                 }
                                 index = x + m;
-                                if (!dataArray[index + index2 * fontTexture.Width].Equals(Color.Transparent))
+                                if (!dataArray[index + pixelY * fontTexture.Width].Equals(Color.Transparent))
                                 {
                                     exitRight = true;
                                 }
@@ -378,16 +378,16 @@ namespace BriraVo.Sprites.Fonts
                                 maxRight = m;
                             }
                         }
-                        if (maxLeft > maxMax)
+                        if (maxLeft > widestLeft)
                         {
-                            maxMax = maxLeft;
+                            widestLeft = maxLeft;
                         }
-                        if (maxRight > maxSave)
+                        if (maxRight > widestRight)
                         {
-                            maxSave = maxRight;
+                            widestRight = maxRight;
                         }
                     }
-                    resultWidth = Math.Max(maxMax, maxSave) * 2;
+                    resultWidth = Math.Max(widestLeft, widestRight) * 2;
                     widthValues[i++] = resultWidth;
                 }
                 j += height;

@@ -42,14 +42,14 @@ namespace BriraVo.Sprites.ParticleEffects
         }
 
         /// <summary>
-        /// Advances by a number of ticks: change turns the particle, change2 grows it.
+        /// Advances by a number of ticks: spinRate turns the particle, growthRate grows it.
         /// </summary>
-        public virtual void update(float ticks, Vector2 acceleration, float change, float change2)
+        public virtual void update(float ticks, Vector2 acceleration, float spinRate, float growthRate)
         {
             velocity += acceleration * ticks;
             position += velocity * ticks;
-            rotation += change * ticks;
-            scale += change2 * ticks;
+            rotation += spinRate * ticks;
+            scale += growthRate * ticks;
             life -= ticks;
         }
 

@@ -19,25 +19,25 @@ namespace BriraVo.Sprites.ParticleEffects
 
         private Sprite sprite;
         private Vector2 acceleration;
-        private float change, change2;
+        private float spinRate, growthRate;
         private Vector2 minVelocity, maxVelocity;
         private float minLife, maxLife;
         private Color tint;
 
-        public ParticleEffect(string textureName, bool autoEmit, int maxParticles, Vector2 position, Vector2 acceleration, float change, Vector2 minVelocity, Vector2 maxVelocity, float minLife, float maxLife)
-            : this(textureName, autoEmit, maxParticles, position, acceleration, change, minVelocity, maxVelocity, minLife, maxLife, 0, Color.White) { }
+        public ParticleEffect(string textureName, bool autoEmit, int maxParticles, Vector2 position, Vector2 acceleration, float spinRate, Vector2 minVelocity, Vector2 maxVelocity, float minLife, float maxLife)
+            : this(textureName, autoEmit, maxParticles, position, acceleration, spinRate, minVelocity, maxVelocity, minLife, maxLife, 0, Color.White) { }
 
         /// <summary>
-        /// change turns each particle and change2 grows it, both per tick.
+        /// spinRate turns each particle and growthRate grows it, both per tick.
         /// </summary>
-        public ParticleEffect(string textureName, bool autoEmit, int maxParticles, Vector2 position, Vector2 acceleration, float change, Vector2 minVelocity, Vector2 maxVelocity, float minLife, float maxLife, float change2, Color tint)
+        public ParticleEffect(string textureName, bool autoEmit, int maxParticles, Vector2 position, Vector2 acceleration, float spinRate, Vector2 minVelocity, Vector2 maxVelocity, float minLife, float maxLife, float growthRate, Color tint)
         {
             sprite = ResourceManager.getInstance().getSprite(textureName);
             this.autoEmit = autoEmit;
             this.position = position;
             this.acceleration = acceleration;
-            this.change = change;
-            this.change2 = change2;
+            this.spinRate = spinRate;
+            this.growthRate = growthRate;
             this.minVelocity = minVelocity;
             this.maxVelocity = maxVelocity;
             this.minLife = minLife;
@@ -81,7 +81,7 @@ namespace BriraVo.Sprites.ParticleEffects
             {
                 if (particles[i].life > 0)
                 {
-                    particles[i].update(ticks, acceleration, change, change2);
+                    particles[i].update(ticks, acceleration, spinRate, growthRate);
                     alive |= particles[i].life > 0;
                 }
             }

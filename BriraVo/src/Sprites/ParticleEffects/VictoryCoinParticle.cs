@@ -22,9 +22,9 @@ namespace BriraVo.Sprites.ParticleEffects
             flipSpeed = 0.2f + 0.3f * (float)random.NextDouble();
         }
 
-        public override void update(float ticks, Vector2 acceleration, float change, float change2)
+        public override void update(float ticks, Vector2 acceleration, float spinRate, float growthRate)
         {
-            base.update(ticks, acceleration, change, change2);
+            base.update(ticks, acceleration, spinRate, growthRate);
             flip += flipSpeed * ticks;
         }
 

@@ -7,7 +7,7 @@ namespace BriraVo.Sprites.Players
     public class PlayerAppel : BasePlayerCharacter
     {
 
-        public PlayerAppel() : base("char_appel", 2)
+        public PlayerAppel() : base("char_appel", APPEL)
         {
             // The collision radius is 26 pixels, and the wall sweep uses it.
             radius = 26;

@@ -4,7 +4,7 @@ namespace BriraVo.Sprites.Players
     {
 
         public PlayerPierce ()
-            : base ("char_pierce", 1)
+            : base ("char_pierce", PIERCE)
         {
             radius = 30;
             // Starts with weapon 1 and makes it the weapon in hand.

@@ -7,6 +7,6 @@ namespace BriraVo.Sprites.Weapons
         /// <summary>
         /// Index 8 is CARROT.
         /// </summary>
-        public Carrot() : base(8) { }
+        public Carrot() : base(CARROT) { }
     }
 }

@@ -9,6 +9,6 @@ namespace BriraVo.Sprites.Weapons
     /// </summary>
     public class Dagger : BaseWeapon
     {
-        public Dagger() : base(4) {}
+        public Dagger() : base(DAGGER) {}
     }
 }

@@ -6,7 +6,7 @@ namespace BriraVo.Sprites.Weapons
     public class Epee : BaseWeapon
     {
         public Epee()
-            : base(2)
+            : base(EPEE)
         {}
     }
 }

@@ -6,7 +6,7 @@ namespace BriraVo.Sprites.Weapons
     public class FlameSword : BaseWeapon
     {
         public FlameSword() : 
-            base(12)
+            base(FLAME_SWORD)
         {
             // Only the flame sword of the weapons shown sets its own particle effect.
             this.fx = new ParticleEffect("fx_flames", true, 256, Vector2.Zero, Vector2.Zero, 0.05f,

@@ -8,6 +8,6 @@ namespace BriraVo.Sprites.Weapons
         /// <summary>
         /// Index 1 is HALBERD.
         /// </summary>
-        public Halberd() : base(1) { }
+        public Halberd() : base(HALBERD) { }
     }
 }

@@ -29,7 +29,7 @@ namespace BriraVo.Sprites.Weapons
         /// Passes 11 to BaseWeapon, matching ICE_DAGGER minus NON_WEAPON_ITEM_COUNT.
         /// </summary>
         public IceDagger()
-            : base(11)
+            : base(ICE_DAGGER)
         {
         }
     }

@@ -26,7 +26,7 @@ namespace BriraVo.Sprites.Weapons
         /// Passes 10 to BaseWeapon, the same index as ICE_SWORD minus NON_WEAPON_ITEM_COUNT.
         /// </summary>
         public IceSword()
-            : base(10)
+            : base(ICE_SWORD)
         {
         }
     }

@@ -6,7 +6,7 @@ namespace BriraVo.Sprites.Weapons
     public class Lance : BaseWeapon
     {
         public Lance()
-            : base(3)
+            : base(LANCE)
         { }
     }
 }

@@ -6,7 +6,7 @@ namespace BriraVo.Sprites.Weapons
     public class PitchFork : BaseWeapon
     {
         public PitchFork()
-            : base(6)
+            : base(PITCH_FORK)
         {}
     }
 }

@@ -9,7 +9,7 @@ namespace BriraVo.Sprites.Weapons
         /// <summary>
         /// The spear passes 5 to the base weapon constructor.
         /// </summary>
-        public Spear() : base(5)
+        public Spear() : base(SPEAR)
         {
         }
     }

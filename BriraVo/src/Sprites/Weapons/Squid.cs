@@ -7,6 +7,6 @@ namespace BriraVo.Sprites.Weapons
         /// <summary>
         /// Index 13 is SQUID; a hit with it inks the target.
         /// </summary>
-        public Squid() : base(13) { }
+        public Squid() : base(SQUID) { }
     }
 }

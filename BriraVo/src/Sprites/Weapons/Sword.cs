@@ -7,7 +7,7 @@ namespace BriraVo.Sprites.Weapons
         /// Weapon type 0.
         /// </summary>
         public Sword()
-            : base(0)
+            : base(SWORD)
         {
         }
     }

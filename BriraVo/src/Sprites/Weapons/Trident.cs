@@ -7,7 +7,7 @@ namespace BriraVo.Sprites.Weapons
     {
 
         public Trident()
-            : base(7)
+            : base(TRIDENT)
         {}
     }
 }

@@ -6,7 +6,7 @@ namespace BriraVo.Sprites.Weapons
     public class Unicorn : BaseWeapon
     {
         public Unicorn()
-            : base(9)
+            : base(UNICORN)
         { }
     }
 }
