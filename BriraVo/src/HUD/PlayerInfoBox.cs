@@ -193,7 +193,7 @@ namespace BriraVo.HUD
             this.dropDownOffset = new Vector2(0, -this.infoBox.height);
             // Boxes are laid side by side and centred across a 1280-pixel width, one box-width per
             // player index, 40 pixels down from the top.
-            this.basePosition = new Vector2((1280 - Main.MAX_PLAYERS * this.infoBox.width) / 2 + playerIndex * this.infoBox.width, 40);
+            this.basePosition = new Vector2((Main.screenWidth - Main.MAX_PLAYERS * this.infoBox.width) / 2 + playerIndex * this.infoBox.width, 40);
             this.continueTokenPos = new Vector2(75, 13);
             this.characterPosition = new Vector2(164, 7);
             this.healthPosition = new Vector2(15, 45);
@@ -428,12 +428,12 @@ namespace BriraVo.HUD
                 return;
             // Health is treated as a fraction of four bars. At 0.6 health, 2.4 gives two full bars
             // and a third bar 40% filled.
-            int barCount = (int)(guys[characterIndex].health * 4);
+            int barCount = (int)(guys[characterIndex].health * maxHealthBarCount);
             for (int i = 0; i < barCount; i++)
             {
                 healthBar.DrawAtPosition(batch, getPosition() + healthPosition + i * nextHealthBarOffset, color);
             }
-            float percentageVisible = guys[characterIndex].health * 4 - barCount;
+            float percentageVisible = guys[characterIndex].health * maxHealthBarCount - barCount;
             if (percentageVisible > 0)
             {
                 // The partial bar keeps its bottom portion and is drawn shifted down by the same
@@ -441,7 +441,7 @@ namespace BriraVo.HUD
                 // cut it off.
                 int adjY = (int)(healthBar.height - (percentageVisible * healthBar.height));
                 Rectangle src = new Rectangle(0, adjY, healthBar.width, (int)(percentageVisible * healthBar.height) + 1);
-                healthBar.Draw(batch, getPosition() + healthPosition + (int)barCount * nextHealthBarOffset + new Vector2(0, adjY), 0, 0, 1, color, src);
+                healthBar.Draw(batch, getPosition() + healthPosition + barCount * nextHealthBarOffset + new Vector2(0, adjY), 0, 0, 1, color, src);
             }
         }
 

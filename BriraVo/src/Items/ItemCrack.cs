@@ -24,7 +24,7 @@ namespace BriraVo.Items {
             // One of 0, 45, 90 or 135 degrees.
             rotation = localRnd.Next(4) * (float)(Math.PI/4);
             // Center of the 72 pixel cell: row 1, column 2 gives (180, 108).
-            pos = new Vector2(col * 72 + 36, row * 72 + 36);
+            pos = new Vector2(col * TileSet.DEFAULT_TILE_WIDTH_INT + 36, row * TileSet.DEFAULT_TILE_HEIGHT_INT + 36);
         }
 
         public void Draw ( SpriteBatch batch, Camera cam, float arenaPosition ) {

@@ -10,6 +10,7 @@ using BriraVo.Sprites;
 using BriraVo.Sprites.Enemies;
 using BriraVo.Sprites.Items;
 using BriraVo.Sprites.ParticleEffects;
+using BriraVo.Sprites.Weapons;
 using BriraVo.Util;
 
 namespace BriraVo.Levels
@@ -113,7 +114,7 @@ namespace BriraVo.Levels
                 boss = Util.EntityManager.getBaron(arenaPosition);
                 enemies[normalEnemyCount] = boss;
             }
-            enemyTypes[3] = finalArena;
+            enemyTypes[BaseEnemy.BARON] = finalArena;
 
             initialConversation = new Conversation(rand.Next(), true, enemyTypes, finalArena);
             finalConversation = new Conversation(rand.Next(), false, enemyTypes, finalArena);
@@ -456,7 +457,7 @@ namespace BriraVo.Levels
                     {
                         // World position to tile: 72-pixel tiles, x taken relative to the arena's
                         // left edge.
-                        if (isEmitTile((int)(players[p].pos.Y / 72.0f), (int)((players[p].pos.X - arenaPosition) / 72.0f)))
+                        if (isEmitTile((int)(players[p].pos.Y / TileSet.DEFAULT_TILE_HEIGHT), (int)((players[p].pos.X - arenaPosition) / TileSet.DEFAULT_TILE_WIDTH)))
                         {
                             emitVector.X = players[p].pos.X;
                             emitVector.Y = players[p].pos.Y;
@@ -474,21 +475,21 @@ namespace BriraVo.Levels
                                 int type = players[p].weapon.getType();
                                 // Weapon types 12, 11 or 10 and 13 add burning, freezing and ink;
                                 // other types do damage only.
-                                if (type == 12)
+                                if (type == BaseWeapon.FLAME_SWORD)
                                 {
                                     if (enemies[e].burn())
                                     {
                                         enemies[e].setStatusEffectCause(players[p]);
                                     }
                                 }
-                                else if (type == 11 || type == 10)
+                                else if (type == BaseWeapon.ICE_DAGGER || type == BaseWeapon.ICE_SWORD)
                                 {
                                     if (enemies[e].freeze())
                                     {
                                         enemies[e].setStatusEffectCause(players[p]);
                                     }
                                 }
-                                else if (type == 13)
+                                else if (type == BaseWeapon.SQUID)
                                 {
                                     enemies[e].ink();
                                 }
@@ -501,7 +502,7 @@ namespace BriraVo.Levels
                                 if (killed)
                                 {
                                     players[p].incrementKillCount();
-                                    if (enemies[e].enemyType == 3)
+                                    if (enemies[e].enemyType == BaseEnemy.BARON)
                                     {
                                         players[p].setKilledTheBaron();
                                     }
@@ -518,7 +519,7 @@ namespace BriraVo.Levels
                                 if (damageSfxTimerEnemy == 0)
                                 {
                                     
-                                    if (enemies[e].enemyType == 3)
+                                    if (enemies[e].enemyType == BaseEnemy.BARON)
                                     {
                                         if (((EnemyBaron)enemies[e]).isRunningAway)
                                         {
@@ -537,15 +538,15 @@ namespace BriraVo.Levels
                             if (players[p].isCollidingWithWeapon(enemies[e]))
                             {
                                 int type = enemies[e].weapon.getType();
-                                if (type == 12)
+                                if (type == BaseWeapon.FLAME_SWORD)
                                 {
                                     players[p].burn();
                                 }
-                                else if (type == 11 || type == 10)
+                                else if (type == BaseWeapon.ICE_DAGGER || type == BaseWeapon.ICE_SWORD)
                                 {
                                     players[p].freeze();
                                 }
-                                else if (type == 13)
+                                else if (type == BaseWeapon.SQUID)
                                 {
                                     players[p].ink();
                                 }
@@ -603,10 +604,10 @@ namespace BriraVo.Levels
                                     {
                                         // Item type 0 restores a quarter of health and type 1
                                         // gives a speed boost; any other type is just removed.
-                                        case 0:
+                                        case ItemBlob.HEALTH:
                                             players[p].addHealth(0.25f);
                                             break;
-                                        case 1:
+                                        case ItemBlob.SPEED:
                                             players[p].speedUp();
                                             break;
                                     }
@@ -635,7 +636,7 @@ namespace BriraVo.Levels
                     Vector2 vel = enemies[e].getVel();
                     if (vel.LengthSquared() > trailMinSpeed)
                     {
-                        if (isEmitTile((int)(enemies[e].pos.Y / 72.0f), (int)((enemies[e].pos.X - arenaPosition) / 72.0f)))
+                        if (isEmitTile((int)(enemies[e].pos.Y / TileSet.DEFAULT_TILE_HEIGHT), (int)((enemies[e].pos.X - arenaPosition) / TileSet.DEFAULT_TILE_WIDTH)))
                         {
                             emitVector.X = enemies[e].pos.X;
                             emitVector.Y = enemies[e].pos.Y;
@@ -852,7 +853,7 @@ namespace BriraVo.Levels
                     case CASTLE:
                         // On castle maps only a carpet tile changes friction; off the carpet the
                         // old modifier stays.
-                        if (((CastleArena)this).isOnCarpet((int)((guy.pos.X - arenaPosition) / 72.0f), (int)(guy.pos.Y / 72.0f)))
+                        if (((CastleArena)this).isOnCarpet((int)((guy.pos.X - arenaPosition) / TileSet.DEFAULT_TILE_WIDTH), (int)(guy.pos.Y / TileSet.DEFAULT_TILE_HEIGHT)))
                         {
                             guy.frictionModifier = 1.33f;
                         }

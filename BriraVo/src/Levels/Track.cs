@@ -72,11 +72,11 @@ namespace BriraVo.Levels {
         /// Arena width in pixels, 72 per tile column.
         /// </summary>
         public static int getArenaWidth() {
-            return BriraVo.Levels.TileMaps.TileMap.defaultColumns * 72;
+            return BriraVo.Levels.TileMaps.TileMap.defaultColumns * TileSet.DEFAULT_TILE_WIDTH_INT;
         }
 
         public static int getArenaHeight() {
-            return BriraVo.Levels.TileMaps.TileMap.defaultRows * 72;
+            return BriraVo.Levels.TileMaps.TileMap.defaultRows * TileSet.DEFAULT_TILE_HEIGHT_INT;
         }
 
         /// <summary>
@@ -380,19 +380,19 @@ namespace BriraVo.Levels {
         /// Returns NaN when no enemy carries a weapon, since it divides 0 by 0.
         /// </summary>
         internal float getPercentageOfEnemiesWithRareWeapons() {
-            int eventually = 0;
+            int rareFound = 0;
             int totalFound = 0;
             for (int i = 0; i < arenas.Length; i++) {
                 for (int j = 0; j < arenas[i].enemies.Length; j++) {
                     if (arenas[i].enemies[j].weapon != null) {
                         totalFound++;
                         if (arenas[i].enemies[j].weapon.isRareWeapon()) {
-                            eventually++;
+                            rareFound++;
                         }
                     }
                 }
             }
-            return ((float)eventually / totalFound);
+            return ((float)rareFound / totalFound);
         }
     }
 }

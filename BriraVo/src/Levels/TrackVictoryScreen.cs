@@ -180,7 +180,7 @@ namespace BriraVo.Levels
             BasePlayerCharacter[] guysCopy = guys.ToList().OrderBy(o => o.getTotalCount()).ToList().ToArray();
 
             scoreCard = new ScoreCard(activeCount, trackName);
-            int kk = 0;
+            int order = 0;
             int kills_trackacc = 0;
             int deaths_trackacc = 0;
             for (int i = guysCopy.Length - 1; i >= 0; i--)
@@ -189,7 +189,7 @@ namespace BriraVo.Levels
                 {
                     deaths_trackacc += guysCopy[i].getDeathCount();
                     kills_trackacc += guysCopy[i].getKillCount();
-                    this.scoreCard.addRowText(kk++, guysCopy[i]);
+                    this.scoreCard.addRowText(order++, guysCopy[i]);
                 }
             }
             this.scoreCard.setSums(kills_trackacc, deaths_trackacc);

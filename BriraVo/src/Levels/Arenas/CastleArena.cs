@@ -10,7 +10,7 @@ namespace BriraVo.Levels.Arenas
     {
         public Vector2 thronePos;
         public CastleArena(int seed, TileSet tileSet, int arenaPosition, bool isThroneRoom)
-            : base(seed, arenaPosition, 2, isThroneRoom)
+            : base(seed, arenaPosition, CASTLE, isThroneRoom)
         {
             // Every random draw comes from this one seeded generator in a fixed order, so the same
             // seed rebuilds the same arena. Adding, removing or reordering a rand.Next call
@@ -62,8 +62,8 @@ namespace BriraVo.Levels.Arenas
                 // 1.5 tiles in X and 1 tile in Y is added, and then the arena's horizontal offset.
                 // Tile (4, 2) gives x = 5.5*72 + arenaPosition = 396 + arenaPosition and y = 3*72
                 // = 216.
-                thronePos.X = (thronePos.X + 1.5f) * 72 + arenaPosition;
-                thronePos.Y = (thronePos.Y + 1.0f) * 72;
+                thronePos.X = (thronePos.X + 1.5f) * TileSet.DEFAULT_TILE_WIDTH_INT + arenaPosition;
+                thronePos.Y = (thronePos.Y + 1.0f) * TileSet.DEFAULT_TILE_HEIGHT_INT;
                 boss.pos = thronePos;
                 maps[i++] = current;
             }

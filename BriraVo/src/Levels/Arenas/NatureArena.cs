@@ -14,7 +14,7 @@ namespace BriraVo.Levels.Arenas
         //I randomize the amount of background tile maps in the foundation
         //this way I can create a similar level but with different variations
         public NatureArena(int seed, TileSet tileSet, int arenaPosition)
-            : base(seed, arenaPosition, 0)
+            : base(seed, arenaPosition, NATURE)
         {
             // The same seed always rebuilds the same layout, as each map below takes its seed from
             // this generator in a fixed order.
@@ -37,8 +37,8 @@ namespace BriraVo.Levels.Arenas
                 tileMap.buildBackgroundSpots(r.Next());
                 // Offsets of 0, 24 and 48 on both axes for three layers, so the spot layers do not
                 // line up.
-                tileMap.pos = new Vector2(i * 72f / numBackgroundTileMaps,
-                    i * 72f / numBackgroundTileMaps);
+                tileMap.pos = new Vector2(i * TileSet.DEFAULT_TILE_WIDTH / numBackgroundTileMaps,
+                    i * TileSet.DEFAULT_TILE_HEIGHT / numBackgroundTileMaps);
                 maps[mi++] = tileMap;
             }
 

@@ -27,17 +27,17 @@ namespace BriraVo.Levels.Arenas
             maps = new TileMaps.TileMap[1 + 3 + (isNatureEdge ? 1 : 0)];
             TileMaps.TownTileMap townMap;
             //background - clouds
-            townMap = new TileMaps.TownTileMap(sets[1],false,true,arenaPosition);
+            townMap = new TileMaps.TownTileMap(sets[TOWN],false,true,arenaPosition);
             townMap.buildBackground();
             maps[index++] = townMap;
             
             //main map - roads, grass, cracked blobs
-            townMap = new TileMaps.TownTileMap(sets[1],false,true,arenaPosition);
+            townMap = new TileMaps.TownTileMap(sets[TOWN],false,true,arenaPosition);
             townMap.buildStreetRocks(rand.Next());
             maps[index++] = townMap;
 
             //side buildings
-            townMap = new TileMaps.TownTileMap(sets[1], true, false, arenaPosition);
+            townMap = new TileMaps.TownTileMap(sets[TOWN], true, false, arenaPosition);
             for (int i = 0; i < 2; i++) 
             { 
                 townMap.buildBorderSide(rand.Next(), i == 0);
@@ -50,11 +50,11 @@ namespace BriraVo.Levels.Arenas
             TileMaps.NatureTileMap natureMap;
             if (isNatureEdge)
             {
-                natureMap = new TileMaps.NatureTileMap(sets[0], true, false, arenaPosition);
+                natureMap = new TileMaps.NatureTileMap(sets[NATURE], true, false, arenaPosition);
                 natureMap.buildNatureEdge(rand.Next());
                 maps[index++] = natureMap;
             }
-            TileMaps.CastleTileMap castleMap = new TileMaps.CastleTileMap(sets[2], true, false, arenaPosition);
+            TileMaps.CastleTileMap castleMap = new TileMaps.CastleTileMap(sets[CASTLE], true, false, arenaPosition);
             // The castle edge covers both sides when there is no nature edge.
             castleMap.buildCastleEdges(rand.Next(),!isNatureEdge);
             maps[index++] = castleMap;

@@ -301,8 +301,8 @@ namespace BriraVo.Levels.TileMaps
                         shadowXDirection = 0;
                         shadowYDirection = 0;
                     }
-                    position.X = j * set.sprite.width + shadowXDirection * 16;
-                    position.Y = i * set.sprite.height + shadowYDirection * 16;
+                    position.X = j * set.sprite.width + shadowXDirection * shadowOffsetX;
+                    position.Y = i * set.sprite.height + shadowYDirection * shadowOffsetY;
                     Texture2D texture = set.sprite.getTexture();
                     Rectangle sourceRectangle = set.sprite.getDrawRect(shadowMap[i, j].getFrameIndex());
                     batch.Draw(texture, position, sourceRectangle, Color.White);
@@ -386,8 +386,7 @@ namespace BriraVo.Levels.TileMaps
         {
             Random rand = new Random(seed);
             int carpetsize = carpet.X;
-            int one = rand.Next(2);
-            if (one == 0)
+            if (rand.Next(2) == 0)
             {
                 int col = rand.Next(carpetsize - 2) + 1;
                 buildColumn(rand.Next(), 3, col);
@@ -400,7 +399,7 @@ namespace BriraVo.Levels.TileMaps
         /// all zero, which buildColumns treats as IsEmpty. A throne room always uses type 4;
         /// otherwise the type is rand.Next(4), which never yields 4.
         /// </summary>
-        public void buildCarpet(int seed, bool isThoneRoom)
+        public void buildCarpet(int seed, bool isThroneRoom)
         {
             Random rand = new Random(seed);
             int colStart = 0;
@@ -408,7 +407,7 @@ namespace BriraVo.Levels.TileMaps
             int realWidth = 0;
             int realHeight = 0;
 
-            if (isThoneRoom)
+            if (isThroneRoom)
             {
                 carpetType = CastleTileMap.carpetTypeThrone;
             }
@@ -635,7 +634,7 @@ namespace BriraVo.Levels.TileMaps
             {
                 int columnWidth = cols - leftFix - rightFix;
                 int columnHeight = rows - bottomFix - topFix;
-                int columnRow, columnCol, one;
+                int columnRow, columnCol, offset;
 
                 // This path also covers carpet type 0, whose bounds stay all zero.
                 if (carpet.IsEmpty)
@@ -688,29 +687,29 @@ namespace BriraVo.Levels.TileMaps
                     }
                     else if (columnPattern == 10)
                     {
-                        one = rand.Next(3);
-                        buildColumn(rand.Next(), columnHeight / 2 + 2, 4 - one);
-                        buildColumn(rand.Next(), columnHeight / 2 + 2, 12 + one);
+                        offset = rand.Next(3);
+                        buildColumn(rand.Next(), columnHeight / 2 + 2, 4 - offset);
+                        buildColumn(rand.Next(), columnHeight / 2 + 2, 12 + offset);
                     }
                     else if (columnPattern == 11 || columnPattern == 12)
                     {
-                        one = rand.Next(3);
-                        buildColumn(rand.Next(), columnHeight / 2 + 2, 3 - one);
+                        offset = rand.Next(3);
+                        buildColumn(rand.Next(), columnHeight / 2 + 2, 3 - offset);
                         buildColumn(rand.Next(), columnHeight / 2 + 2, columnWidth / 2);
-                        buildColumn(rand.Next(), columnHeight / 2 + 2, 13 + one);
+                        buildColumn(rand.Next(), columnHeight / 2 + 2, 13 + offset);
                     }
                     else if (columnPattern == 13)
                     {
-                        one = rand.Next(2);
-                        buildColumn(rand.Next(), 3 + one, 8);
-                        buildColumn(rand.Next(), 7 - one, 8);
+                        offset = rand.Next(2);
+                        buildColumn(rand.Next(), 3 + offset, 8);
+                        buildColumn(rand.Next(), 7 - offset, 8);
                     }
                     else if (columnPattern == 14)
                     {
-                        int two = rand.Next(2);
-                        int three = rand.Next(3);
-                        buildColumn(rand.Next(), 3 + two, 4 + three);
-                        buildColumn(rand.Next(), 7 - two, 12 - three);
+                        int rowOffset = rand.Next(2);
+                        int colOffset = rand.Next(3);
+                        buildColumn(rand.Next(), 3 + rowOffset, 4 + colOffset);
+                        buildColumn(rand.Next(), 7 - rowOffset, 12 - colOffset);
                     }
                 }
                 else
@@ -724,38 +723,38 @@ namespace BriraVo.Levels.TileMaps
 
                     if (northOfCarpet.Height > 1 && northOfCarpet.Width > 1)
                     {
-                        one = -1;
+                        offset = -1;
                         // The -1 shifts the pillar so its 2x2 footprint sits on the band centre,
                         // not beside it.
-                        columnRow = northOfCarpet.Y + northOfCarpet.Height / 2 + one;
-                        columnCol = northOfCarpet.X + northOfCarpet.Width / 2 + one;
+                        columnRow = northOfCarpet.Y + northOfCarpet.Height / 2 + offset;
+                        columnCol = northOfCarpet.X + northOfCarpet.Width / 2 + offset;
                         buildColumn(rand.Next(), columnRow, columnCol);
                     }
                     if (southOfCarpet.Height > 1 && southOfCarpet.Width > 1)
                     {
-                        one = -1;
-                        columnRow = southOfCarpet.Y + southOfCarpet.Height / 2 + one;
-                        columnCol = southOfCarpet.X + southOfCarpet.Width / 2 + one;
+                        offset = -1;
+                        columnRow = southOfCarpet.Y + southOfCarpet.Height / 2 + offset;
+                        columnCol = southOfCarpet.X + southOfCarpet.Width / 2 + offset;
                         buildColumn(rand.Next(), columnRow, columnCol);
                     }
                     if (westOfCarpet.Width > 1 && westOfCarpet.Height > 1)
                     {
-                        one = -1;
-                        columnRow = westOfCarpet.Y + westOfCarpet.Height / 2 + one;
-                        columnCol = westOfCarpet.X + westOfCarpet.Width / 2 + one;
+                        offset = -1;
+                        columnRow = westOfCarpet.Y + westOfCarpet.Height / 2 + offset;
+                        columnCol = westOfCarpet.X + westOfCarpet.Width / 2 + offset;
                         buildColumn(rand.Next(), columnRow, columnCol);
                     }
                     if (eastOfCarpet.Width > 1 && eastOfCarpet.Height > 1)
                     {
-                        one = -1;
-                        columnRow = eastOfCarpet.Y + eastOfCarpet.Height / 2 + one;
+                        offset = -1;
+                        columnRow = eastOfCarpet.Y + eastOfCarpet.Height / 2 + offset;
                         // An odd east width drops the -1 so the pillar does not lean toward the
                         // carpet.
                         if (eastOfCarpet.Width % 2 == 1)
                         {
-                            one = 0;
+                            offset = 0;
                         }
-                        columnCol = eastOfCarpet.X + eastOfCarpet.Width / 2 + one;
+                        columnCol = eastOfCarpet.X + eastOfCarpet.Width / 2 + offset;
                         buildColumn(rand.Next(), columnRow, columnCol);
                     }
                 }

@@ -220,28 +220,28 @@ namespace BriraVo.Levels.TileMaps
                                     // Rectangles use a fixed 72 pixel cell and half cell of 36
                                     // rather than set.sprite.width or height. They match the drawn
                                     // tiles only while the set's sprites are 72 square.
-                                    tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset + 36, 72, 36));
+                                    tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset + 36, TileSet.DEFAULT_TILE_WIDTH_INT, 36));
                                     break;
                                 case 74:
-                                    tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset + 36, 36, 36));
+                                    tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset + 36, 36, 36));
                                     break;
                                 case 76:
-                                    tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset, 36, 72));
+                                    tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset, 36, TileSet.DEFAULT_TILE_HEIGHT_INT));
                                     break;
                                 case 78:
-                                    tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset, 72, 36));
+                                    tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset, TileSet.DEFAULT_TILE_WIDTH_INT, 36));
                                     break;
                                 case 79:
-                                    tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset, 36, 36));
+                                    tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset, 36, 36));
                                     break;
                                 default:
-                                    tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset, 72, 72));
+                                    tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset, TileSet.DEFAULT_TILE_WIDTH_INT, TileSet.DEFAULT_TILE_HEIGHT_INT));
                                     break;
                             }
                         }
                         else
                             //add 'nearby' tiles if they're set to be collidable in the tileset
-                            tiles.Add(new Rectangle(y * 72 + offset + xOffset, x * 72 + yOffset, 72, 72));
+                            tiles.Add(new Rectangle(y * TileSet.DEFAULT_TILE_WIDTH_INT + offset + xOffset, x * TileSet.DEFAULT_TILE_HEIGHT_INT + yOffset, TileSet.DEFAULT_TILE_WIDTH_INT, TileSet.DEFAULT_TILE_HEIGHT_INT));
                     }
                 }
             }

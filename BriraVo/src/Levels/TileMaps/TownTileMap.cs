@@ -206,8 +206,8 @@ namespace BriraVo.Levels.TileMaps
                         }
                         // The shadow is pushed 16 pixels away from the cell in the chosen
                         // direction.
-                        position.X = j * set.sprite.width + (shadowXDirection * 16);
-                        position.Y = i * set.sprite.height + (shadowYDirection * 16);
+                        position.X = j * set.sprite.width + (shadowXDirection * shadowOffsetX);
+                        position.Y = i * set.sprite.height + (shadowYDirection * shadowOffsetY);
                         set.sprite.getTexture();
                         Rectangle shadowRect = set.sprite.getDrawRect(shadowMap[i, j].getFrameIndex());
                         batch.Draw(set.sprite.getTexture(), position, shadowRect, Color.White);
@@ -432,11 +432,11 @@ namespace BriraVo.Levels.TileMaps
 
                 // This is a bubble sort. After each pass the largest value is in place, so the
                 // bound shrinks by one.
-                bool sorted = true;
+                bool swapped = true;
                 int sorter = edges.Length;
-                while (sorted)
+                while (swapped)
                 {
-                    sorted = false;
+                    swapped = false;
                     for (int i = 1; i < sorter; i++)
                     {
                         if (edges[i - 1] > edges[i])
@@ -444,7 +444,7 @@ namespace BriraVo.Levels.TileMaps
                             float temp = edges[i - 1];
                             edges[i - 1] = edges[i];
                             edges[i] = temp;
-                            sorted = true;
+                            swapped = true;
                         }
                     }
                     sorter--;
