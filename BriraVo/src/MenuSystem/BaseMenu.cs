@@ -68,7 +68,7 @@ namespace BriraVo.MenuSystem
             this.demoMessageDisplayed = false;
             // Centers the block of rows vertically in 720 pixels, then adds vertOffset; buildMenu
             // computes this again.
-            this.position = new Vector2(640, vertOffset + (720 - font.height * list.Length) / 2);
+            this.position = new Vector2(640, vertOffset + (Main.screenHeight - font.height * list.Length) / 2);
             this.centeredX = centered;
             this.vertOffset = vertOffset;
             this.horizOffset = horizontalOffset;
@@ -116,7 +116,7 @@ namespace BriraVo.MenuSystem
             if (this.centeredX)
                 position.X -= centeredPos.X / 2;
             // Divides by 2f so an odd total height keeps its half pixel.
-            position.Y = vertOffset + (720 - font.height * items.Length) / 2f;
+            position.Y = vertOffset + (Main.screenHeight - font.height * items.Length) / 2f;
         }
 
         public virtual void reset()

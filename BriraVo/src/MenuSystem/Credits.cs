@@ -91,7 +91,7 @@ namespace BriraVo.MenuSystem
             {
                 // Each line is centred horizontally using the width of the font it will be drawn
                 // in.
-                textPos[i] = new Vector2(((int)Main.screenWidth - ((useLarge[i]) ? largeFont.getStringWidth(text[i]) : smallFont.getStringWidth(text[i]))) / 2f,
+                textPos[i] = new Vector2((Main.screenWidth - ((useLarge[i]) ? largeFont.getStringWidth(text[i]) : smallFont.getStringWidth(text[i]))) / 2f,
                     height);
 
                 if (text[i].Equals(""))

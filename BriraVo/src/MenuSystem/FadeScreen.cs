@@ -47,12 +47,12 @@ namespace BriraVo.MenuSystem
             this.holdTime = this.setHoldTime;
 
             // A full 1280×720 texture in one color; it is tinted by the mask amount when drawn.
-            this.blank = new Texture2D(gd, 1280, 720, false, SurfaceFormat.Color);
-            Color[] blackData = new Color[1280 * 720]; //rectangle screen
-            for (int x = 0; x < blackData.Length; x++)
-                blackData[x] = fadeColor;
+            this.blank = new Texture2D(gd, Main.screenWidth, Main.screenHeight, false, SurfaceFormat.Color);
+            Color[] fillData = new Color[Main.screenWidth * Main.screenHeight]; //rectangle screen
+            for (int x = 0; x < fillData.Length; x++)
+                fillData[x] = fadeColor;
 
-            this.blank.SetData(blackData);
+            this.blank.SetData(fillData);
 
             this.fadeDirection = true;
         }

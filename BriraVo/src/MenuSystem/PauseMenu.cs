@@ -41,18 +41,18 @@ namespace BriraVo.MenuSystem
 
 
             instructions = ResourceManager.getInstance().getSprite("demo");
-            instructionsPos = new Vector2(1280 / 2, 400);
+            instructionsPos = new Vector2(Main.screenWidth / 2, 400);
 
             instructionMessagePos = new Vector2[instructionMessages.Length];
             for (int i = 0; i < instructionMessages.Length; i++)
             {
                 // Each message line is centred on a 1280-wide screen and stacked one font height
                 // apart from y 510. A 400-wide string starts at x 440.
-                instructionMessagePos[i] = new Vector2((1280 - smallFont.getStringWidth(instructionMessages[i])) / 2f, 510 + smallFont.height * i);
+                instructionMessagePos[i] = new Vector2((Main.screenWidth - smallFont.getStringWidth(instructionMessages[i])) / 2f, 510 + smallFont.height * i);
             }
 
             headerColor = SelectQuestMenu.selectQuestColorA;
-            headerPos = new Vector2(1280 / 2, 90);
+            headerPos = new Vector2(Main.screenWidth / 2, 90);
 
         }
         #endregion
@@ -100,7 +100,7 @@ namespace BriraVo.MenuSystem
 
             this.header = header;
             // Only X is recomputed, so the header stays centred whenever its text changes width.
-            this.headerPos.X = (1280 - font.getStringWidth(header)) / 2f;
+            this.headerPos.X = (Main.screenWidth - font.getStringWidth(header)) / 2f;
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace BriraVo.MenuSystem
         private bool centered;
 
         public PleaseWaitScreen(SpriteFontBase font, String message) : 
-            this(font, message, new Vector2((1280 - font.getStringWidth(message)) / 2f, (720 - font.height) / 2f))
+            this(font, message, new Vector2((Main.screenWidth - font.getStringWidth(message)) / 2f, (Main.screenHeight - font.height) / 2f))
         {
             // Set after the chained constructor finishes, so only this form shows the loading
             // image.

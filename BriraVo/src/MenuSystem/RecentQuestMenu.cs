@@ -21,7 +21,7 @@ namespace BriraVo.MenuSystem
         {
             this.smallFont = smallFont;
             header = "Select Recent Quest";
-            headerPos = new Vector2((1280 - font.getStringWidth(header)) / 2f, 100);
+            headerPos = new Vector2((Main.screenWidth - font.getStringWidth(header)) / 2f, 100);
             headerColor = Color.Violet;
         }
 
@@ -98,8 +98,7 @@ namespace BriraVo.MenuSystem
 
                 if (header != null)
                 {
-                    Vector2 pos = headerPos;
-                    font.DrawString(batch, pos, 0, header, headerColor);
+                    font.DrawString(batch, headerPos, 0, header, headerColor);
                 }
                 for (int i = 0; i < items.Length; i++)
                 {

@@ -294,20 +294,20 @@ namespace BriraVo.MenuSystem.CharacterSelection
 
             // Hover flags are rebuilt from scratch each frame, so a portrait no cursor rests on
             // loses its highlight.
-            for (int i2 = 0; i2 < selectionPortraits.Length; i2++)
+            for (int i = 0; i < selectionPortraits.Length; i++)
             {
-                selectionPortraits[i2].isCursorOver = false;
+                selectionPortraits[i].isCursorOver = false;
             }
 
-            for (int i3 = 0; i3 < cursorIndex.Length; i3++)
+            for (int i = 0; i < cursorIndex.Length; i++)
             {
-                if (cursorEnabled[i3])
-                    selectionPortraits[cursorIndex[i3]].isCursorOver = true;
+                if (cursorEnabled[i])
+                    selectionPortraits[cursorIndex[i]].isCursorOver = true;
             }
 
-            for (int i4 = 0; i4 < selectionPortraits.Length; i4++)
+            for (int i = 0; i < selectionPortraits.Length; i++)
             {
-                selectionPortraits[i4].animate();
+                selectionPortraits[i].animate();
             }
 
 		    // Stays true while any connected, joined player has not locked in yet. The start
@@ -357,11 +357,11 @@ namespace BriraVo.MenuSystem.CharacterSelection
 
             // Joining is handled last, so the press that enables a controller is not also taken as
             // a confirm in updateIndex this frame.
-            for (int i5 = 0; i5 < Main.MAX_PLAYERS; i5++)
+            for (int i = 0; i < Main.MAX_PLAYERS; i++)
             {
-                if (input.isButtonPress(i5, Buttons.Start) || input.isButtonPress(i5, BaseMenu.MENU_SELECT))
+                if (input.isButtonPress(i, Buttons.Start) || input.isButtonPress(i, BaseMenu.MENU_SELECT))
                 {
-                    cursorEnabled[i5] = true;
+                    cursorEnabled[i] = true;
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace BriraVo.MenuSystem.CharacterSelection
         /// Group starts for the 1 by 4 sheet: frame 0 alone, frames 1 to 2 together, and frame 3
         /// alone.
         /// </summary>
-        protected static int[] sc = new int[] { 0, 1, 3 };
+        protected static int[] groupStarts = new int[] { 0, 1, 3 };
 
         protected static string[] portraitNames = new string[]{"sel_char_spring", "sel_char_pierce", "sel_char_appel", "sel_char_thud"};
         protected int selectionConfirmed;
@@ -39,7 +39,7 @@ namespace BriraVo.MenuSystem.CharacterSelection
 
         protected int aniCount;
         
-        public SelectionPortrait(int index, SpriteFontBase font): base(portraitNames[index], 1, 4, sc)
+        public SelectionPortrait(int index, SpriteFontBase font): base(portraitNames[index], 1, 4, groupStarts)
         {
             this.font = font;
             this.isCursorOver = false;

@@ -38,14 +38,14 @@ namespace BriraVo.MenuSystem.ExtraScreens
             gridWidth = 4;
             gridHeight = 2;
             rings = new Ring[names.Length];
-            int jj;
+            int index;
             Vector2 popupPos1 = new Vector2(174, 105);
             Vector2 popupPos2 = new Vector2(644, 105);
             Vector2 popupPos3 = popupPos2;
             popupPos3.X += 30;
             // Centers the whole grid: each ring takes its size plus 8 pixels of spacing, and half
             // a ring is added to move from the grid's edge to the first ring's center.
-            Vector2 ringCenter = new Vector2((Main.screenWidth - gridWidth * (Ring.getWidth() + 8.0f)) / 2 + Ring.getWidth() / 2, (Main.screenHeight - gridHeight * (Ring.getHeight() + 8.0f)) / 2 + Ring.getHeight() / 2);
+            Vector2 ringCenter = new Vector2((Main.screenWidth - gridWidth * (Ring.getWidth() + Ring.spacing)) / 2 + Ring.getWidth() / 2, (Main.screenHeight - gridHeight * (Ring.getHeight() + Ring.spacing)) / 2 + Ring.getHeight() / 2);
 
             InfoPopup popup;
             Vector2 popupPos0 = popupPos1;
@@ -56,13 +56,13 @@ namespace BriraVo.MenuSystem.ExtraScreens
             for(int i = 0; i < gridHeight; i++) {
                 for(int j = 0; j < gridWidth; j++) {
                     // Index runs row-major, matching ExtrasBaseScreen.getSelectedRing.
-                    jj = i * gridWidth + j;
+                    index = i * gridWidth + j;
                     // Player entries (index below 4) put their text box on the right and enemies
                     // on the left; index 7 gets its own x offset, and the portrait frame is the
                     // character index.
-                    popup = new InfoPopup(true, font, smallFont, names[jj], text[jj], jj < 4 ? new Vector2(514, 180) : new Vector2(174, 180), Main.screenWidth / 2 - (jj == 7 ? -32 : 25), colors[jj],
-                        ResourceManager.getInstance().getSprite("dialog_portraits"), jj, popupPositions[jj]);
-                    rings[jj] = new Ring(popup, 0, jj, i, j, ringCenter);
+                    popup = new InfoPopup(true, font, smallFont, names[index], text[index], index < 4 ? new Vector2(514, 180) : new Vector2(174, 180), Main.screenWidth / 2 - (index == 7 ? -32 : 25), colors[index],
+                        ResourceManager.getInstance().getSprite("dialog_portraits"), index, popupPositions[index]);
+                    rings[index] = new Ring(popup, Ring.ICON_TYPE_CHARACTERS, index, i, j, ringCenter);
                 }
             }
         }

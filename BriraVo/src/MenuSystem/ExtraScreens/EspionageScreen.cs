@@ -189,7 +189,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
             // The X term centres 8 cells, each a ring plus an 8 px gap, then adds half a ring, so
             // startPos is the centre of the first cell. The Y term is computed from the height of
             // 2 cells, not gridHeight.
-            Vector2 startPos = new Vector2((1280f-gridWidth*(Ring.getWidth()+8f))/2f+Ring.getWidth()/2f, (720f-2f*(Ring.getHeight()+8f))/2f+Ring.getHeight()/2f);
+            Vector2 startPos = new Vector2((Main.screenWidth-gridWidth*(Ring.getWidth()+Ring.spacing))/2f+Ring.getWidth()/2f, (Main.screenHeight-2f*(Ring.getHeight()+Ring.spacing))/2f+Ring.getHeight()/2f);
             InfoPopup pop;
             for(int row=0;row<gridHeight;row++)
                 for(int col=0;col<gridWidth;col++)
@@ -200,7 +200,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
                     // Vector2.Zero, are fixed for every letter. Only name, text, colour, index and
                     // colour positions vary per letter.
                     pop = new InfoPopup(false, font, smallFont, names[ringInd], text[ringInd], new Vector2(110, 200), 1060, colors[ringInd], null, ringInd, Vector2.Zero, colorIndeces[ringInd]);
-                    rings[ringInd] = new Ring(pop, 2, ringInd, row, col, startPos);
+                    rings[ringInd] = new Ring(pop, Ring.ICON_TYPE_ESPIONAGE, ringInd, row, col, startPos);
                 }
         }
     }

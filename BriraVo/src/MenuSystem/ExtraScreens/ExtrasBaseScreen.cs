@@ -66,13 +66,13 @@ namespace BriraVo.MenuSystem.ExtraScreens
             bool down = input.isMenuDown();
             bool left = input.isMenuLeft();
             bool right = input.isMenuRight();
-            bool start = input.isButtonPress(MENU_DELETE) || input.isKeyPress(Keys.Back);
+            bool delete = input.isButtonPress(MENU_DELETE) || input.isKeyPress(Keys.Back);
             bool a = input.isButtonPress(MENU_SELECT);
             bool b = input.isButtonPress(MENU_BACK);
             bool plus = input.isButtonPress(Buttons.RightShoulder) || input.isKeyPress(Keys.OemPlus);
             bool minus = input.isButtonPress(Buttons.LeftShoulder) || input.isKeyPress(Keys.OemMinus);
-            bool leftBumper = input.isButtonPress(Buttons.Y) || input.isKeyPress(Keys.Tab);
-            bool rightBumper = input.isButtonPress(Buttons.Start);
+            bool yOrTab = input.isButtonPress(Buttons.Y) || input.isKeyPress(Keys.Tab);
+            bool start = input.isButtonPress(Buttons.Start);
 
             // Only one direction is taken per update, checked in this order, and each axis wraps
             // to the opposite edge.

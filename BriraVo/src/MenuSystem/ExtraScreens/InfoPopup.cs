@@ -114,8 +114,8 @@ namespace BriraVo.MenuSystem.ExtraScreens
             Vector2 target = new Vector2(114f, top);
             // Counts the tiles that fit between 114-pixel margins on both sides, minus one. Each
             // tile is placed one tile width further right before it is drawn.
-            int width = ((int)Main.screenWidth - ((int)target.X * 2)) / borderTiles.width - 1;
-            for (int i = 0; i < width; i++)
+            int tileCount = (Main.screenWidth - ((int)target.X * 2)) / borderTiles.width - 1;
+            for (int i = 0; i < tileCount; i++)
             {
                 target.X += borderTiles.width;
                 target.Y = top;
@@ -124,7 +124,7 @@ namespace BriraVo.MenuSystem.ExtraScreens
                 // stride of 3.
                 borderTiles.DrawAtPosition(batch, target, headerTextColor, text[i % text.Length] % borderTiles.groups.Length);
                 target.Y = bottom;
-                borderTiles.DrawAtPosition(batch, target, headerTextColor, text[(width - i - 1) * 3 % text.Length] % borderTiles.groups.Length);
+                borderTiles.DrawAtPosition(batch, target, headerTextColor, text[(tileCount - i - 1) * 3 % text.Length] % borderTiles.groups.Length);
             }
         }
     }

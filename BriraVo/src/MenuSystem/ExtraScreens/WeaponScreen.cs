@@ -115,8 +115,8 @@ namespace BriraVo.MenuSystem.ExtraScreens
             Vector2 popupMid = new Vector2(600, 220);
             // Centres the grid on a 1280x720 screen with 8 pixels between rings; ringMid is the
             // centre of the first ring.
-            Vector2 ringMid = new Vector2((1280 - gridWidth * (Ring.getWidth() + 8f)) / 2 + Ring.getWidth() / 2f,
-                (720 - gridHeight * (Ring.getHeight() + 8f)) / 2 + Ring.getHeight() / 2f);
+            Vector2 ringMid = new Vector2((Main.screenWidth - gridWidth * (Ring.getWidth() + Ring.spacing)) / 2 + Ring.getWidth() / 2f,
+                (Main.screenHeight - gridHeight * (Ring.getHeight() + Ring.spacing)) / 2 + Ring.getHeight() / 2f);
 
             for (int r = 0; r < gridHeight; r++)
             {
@@ -125,12 +125,12 @@ namespace BriraVo.MenuSystem.ExtraScreens
                     curr = r * gridWidth + c;
                     // Centres the popup horizontally by the weapon's reach, shifted left by 32, so
                     // longer weapons start further left.
-                    popupMid.X = (1280 - BaseWeapon.weaponReaches[curr]) / 2f - 32;
+                    popupMid.X = (Main.screenWidth - BaseWeapon.weaponReaches[curr]) / 2f - 32;
                     InfoPopup info = new InfoPopup(false, font, smallFont, names[curr], text[curr], new Vector2(210,300), 860, colors[curr], 
                         ResourceManager.getInstance().getSprite("weapons"), curr, popupMid);
                     // Both the info and sprite frame use curr, so the sprite sheet order must
                     // follow names.
-                    rings[curr] = new Ring(info, 1, curr, r, c, ringMid);
+                    rings[curr] = new Ring(info, Ring.ICON_TYPE_WEAPONS, curr, r, c, ringMid);
                 }
             }
         }

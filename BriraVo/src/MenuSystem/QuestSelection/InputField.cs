@@ -53,8 +53,7 @@ namespace BriraVo.MenuSystem.QuestSelection
         {
             if (value.LastIndexOf(' ')> -1)
             {
-                string str = value.Substring(value.LastIndexOf(' ') + 1);
-                return str;
+                return value.Substring(value.LastIndexOf(' ') + 1);
             }
             return value;
         }
@@ -119,11 +118,11 @@ namespace BriraVo.MenuSystem.QuestSelection
         
         
 
-        public void append(SpriteFontBase font, string a)
+        public void append(SpriteFontBase font, string text)
         {
             
             
-            value += a;
+            value += text;
 
             string str = lastWord();         
                 

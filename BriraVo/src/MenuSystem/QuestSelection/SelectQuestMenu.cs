@@ -106,7 +106,7 @@ namespace BriraVo.MenuSystem.QuestSelection {
             // Cell 29 is the space key; the width check stops input before the text passes 658
             // pixels of the field.
             string attempt = input.value + (getSelectedIndex() == 29 ? " " : items[getSelectedIndex()].label);
-            if (font.getStringWidth(attempt) >= 658) return;
+            if (font.getStringWidth(attempt) >= InputField.maxStringLength) return;
 
             if (getSelectedIndex() == 29) {
 
@@ -154,7 +154,7 @@ namespace BriraVo.MenuSystem.QuestSelection {
             bool nextAuto = ginput.isButtonPress(playerInControl, Buttons.RightShoulder) || ginput.isKeyPress(Keys.OemPlus);
             bool previousAuto = ginput.isButtonPress(playerInControl, Buttons.LeftShoulder) || ginput.isKeyPress(Keys.OemMinus);
             bool nextPhrase = ginput.isButtonPress(playerInControl, Buttons.Y) || ginput.isKeyPress(Keys.Tab);
-            bool gamePad = ginput.isButtonPress(playerInControl, Buttons.Start) || ginput.isKeyPress(Keys.Enter);
+            bool start = ginput.isButtonPress(playerInControl, Buttons.Start) || ginput.isKeyPress(Keys.Enter);
             #endregion
 
             if (Main.isDemo && demoMessageDisplayed) {
@@ -164,7 +164,7 @@ namespace BriraVo.MenuSystem.QuestSelection {
                 return;
             }
 
-            if (gamePad) {
+            if (start) {
                 // Whitespace-only names are ignored; the trimmed name is what seeds the track.
                 if ( input.value.Trim().Length > 0 ) {
                     if (Main.isDemo) {
