@@ -391,8 +391,8 @@ namespace BriraVo.Collisions
                 float oneOverRad = (float) oneOverRadius;
                 // The normal runs from the corner to the centre at contact. Its length is 1
                 // because that distance equals the radius.
-                float directionX = (float)((newX - shortestX) * oneOverRad);
-                float directionY = (float)((newY - shortestY) * oneOverRad);
+                float directionX = (newX - shortestX) * oneOverRad;
+                float directionY = (newY - shortestY) * oneOverRad;
 
                 return new Intersection(id,
                                         start, end,

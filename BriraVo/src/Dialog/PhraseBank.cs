@@ -139,39 +139,39 @@ namespace BriraVo.Dialog
             int tries = 0;
             do
             {
-                if (role == 0)
+                if (role == Role.Opener)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, openerAngry, openerHappy, openerSerious, openerShy);
                 }
-                else if (role == 1)
+                else if (role == Role.Provocation)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, provocationAngry, provocationHappy, provocationSerious, provocationShy);
                 }
-                else if (role == 2)
+                else if (role == Role.Response)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, responseAngry, responseHappy, responseSerious, responseShy);
                 }
-                else if (role == 3)
+                else if (role == Role.CounterResponse)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, counterResponseAngry, counterResponseHappy, counterResponseSerious, counterResponseShy);
                 }
-                else if (role == 4)
+                else if (role == Role.Dumbfounded)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, dumbfoundedAngry, dumbfoundedHappy, dumbfoundedSerious, dumbfoundedShy);
                 }
-                else if (role == 5)
+                else if (role == Role.Sympathy)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, sympathyAngry, sympathyHappy, sympathySerious, sympathyShy);
                 }
-                else if (role == 6)
+                else if (role == Role.Statement)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, statementAngry, statementHappy, statementSerious, statementShy);
                 }
-                else if (role == 7)
+                else if (role == Role.Closer)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, closerAngry, closerHappy, closerSerious, closerShy);
                 }
-                else if (role == 8)
+                else if (role == Role.Victory)
                 {
                     phrase = getPhrase(rd.Next(), speakerIndex, tone, victoryAngry, victoryHappy, victorySerious, victoryShy);
                 }
@@ -198,15 +198,15 @@ namespace BriraVo.Dialog
             if (speakerIndex < 0) speakerIndex = 0;
             switch (tone)
             {
-                case 0:
+                case RoleTone.Angry:
                     return angry[speakerIndex][rd.Next(angry[speakerIndex].Length)];
 
-                case 1:
+                case RoleTone.Happy:
                     return happy[speakerIndex][rd.Next(happy[speakerIndex].Length)];
 
-                case 2:
+                case RoleTone.Serious:
                     return serious[speakerIndex][rd.Next(serious[speakerIndex].Length)];
-                case 3:
+                case RoleTone.Shy:
                     return shy[speakerIndex][rd.Next(shy[speakerIndex].Length)];
 
                 // Any tone other than 0 to 3 uses the angry lines.

@@ -1,4 +1,5 @@
 using System;
+using BriraVo.Levels;
 using BriraVo.Sprites.Enemies;
 using BriraVo.Sprites.Items;
 using BriraVo.Sprites.Weapons;
@@ -41,8 +42,7 @@ namespace BriraVo.Util
             // can be 0, which makes Log return negative infinity.
             double randomValue = Math.Sqrt(-2 * Math.Log(u1)) * Math.Sin(2f * Math.PI * u2);
             // Cast truncates toward zero, so e.g. a raw 2.9 gives 2 and -0.9 gives 0.
-            int result = (int)(mean + stdDev * randomValue);
-            return result;
+            return (int)(mean + stdDev * randomValue);
         }
 
 
@@ -304,40 +304,40 @@ namespace BriraVo.Util
         /// </summary>
         public static int getArenaCount(int seed, int arenaType)
         {
-            if (arenaType == 0) return arbitraryDistValue(seed, natureArenaCountDistribution);
-            else if (arenaType == 1) return arbitraryDistValue(seed, townArenaCountDistribution);
-            else if (arenaType == 2) return arbitraryDistValue(seed, castleArenaCountDistribution);
+            if (arenaType == Arena.NATURE) return arbitraryDistValue(seed, natureArenaCountDistribution);
+            else if (arenaType == Arena.TOWN) return arbitraryDistValue(seed, townArenaCountDistribution);
+            else if (arenaType == Arena.CASTLE) return arbitraryDistValue(seed, castleArenaCountDistribution);
             else return 1;
         }
         public static int getWeaponCount(int seed, int arenaType)
         {
-            if (arenaType == 0) return arbitraryDistValue(seed, natureWeaponCountDistribution);
-            else if (arenaType == 1) return arbitraryDistValue(seed, townWeaponCountDistribution);
-            else if (arenaType == 2) return arbitraryDistValue(seed, castleWeaponCountDistribution);
+            if (arenaType == Arena.NATURE) return arbitraryDistValue(seed, natureWeaponCountDistribution);
+            else if (arenaType == Arena.TOWN) return arbitraryDistValue(seed, townWeaponCountDistribution);
+            else if (arenaType == Arena.CASTLE) return arbitraryDistValue(seed, castleWeaponCountDistribution);
             else return 0;
         }
         public static int getItemCount(int seed, int arenaType)
         {
-            if (arenaType == 0) return arbitraryDistValue(seed, natureItemCountDistribution);
-            else if (arenaType == 1) return arbitraryDistValue(seed, townItemCountDistribution);
-            else if (arenaType == 2) return arbitraryDistValue(seed, castleItemCountDistribution);
+            if (arenaType == Arena.NATURE) return arbitraryDistValue(seed, natureItemCountDistribution);
+            else if (arenaType == Arena.TOWN) return arbitraryDistValue(seed, townItemCountDistribution);
+            else if (arenaType == Arena.CASTLE) return arbitraryDistValue(seed, castleItemCountDistribution);
             else return 0;
         }
         public static ItemBlob getItem(int seed, int arenaType, int arenaPos)
         {
             int type;
-            if (arenaType == 0) type = arbitraryDistValue(seed, natureItemDistribution);
-            else if (arenaType == 1) type = arbitraryDistValue(seed, townItemDistribution);
-            else if (arenaType == 2) type = arbitraryDistValue(seed, castleItemDistribution);
+            if (arenaType == Arena.NATURE) type = arbitraryDistValue(seed, natureItemDistribution);
+            else if (arenaType == Arena.TOWN) type = arbitraryDistValue(seed, townItemDistribution);
+            else if (arenaType == Arena.CASTLE) type = arbitraryDistValue(seed, castleItemDistribution);
             else type = 0;
             return new ItemBlob(type, arenaPos);
         }
         public static ItemBlob getWeaponItem(int seed, int arenaType, int arenaPos)
         {
             int type;
-            if (arenaType == 0) type = arbitraryDistValue(seed, natureWeaponDistribution);
-            else if (arenaType == 1) type = arbitraryDistValue(seed, townWeaponDistribution);
-            else if (arenaType == 2) type = arbitraryDistValue(seed, castleWeaponDistribution);
+            if (arenaType == Arena.NATURE) type = arbitraryDistValue(seed, natureWeaponDistribution);
+            else if (arenaType == Arena.TOWN) type = arbitraryDistValue(seed, townWeaponDistribution);
+            else if (arenaType == Arena.CASTLE) type = arbitraryDistValue(seed, castleWeaponDistribution);
             else type = 0;
             return new ItemBlob(type, arenaPos);
         }
@@ -371,9 +371,9 @@ namespace BriraVo.Util
         
         public static int getEnemyCount(int seed, int arenaType)
         {
-            if (arenaType == 0) return arbitraryDistValue(seed, natureEnemyCountDistribution);
-            else if (arenaType == 1) return arbitraryDistValue(seed, townEnemyCountDistribution);
-            else if (arenaType == 2) return arbitraryDistValue(seed, castleEnemyCountDistribution);
+            if (arenaType == Arena.NATURE) return arbitraryDistValue(seed, natureEnemyCountDistribution);
+            else if (arenaType == Arena.TOWN) return arbitraryDistValue(seed, townEnemyCountDistribution);
+            else if (arenaType == Arena.CASTLE) return arbitraryDistValue(seed, castleEnemyCountDistribution);
             else return 0;
         }
 
@@ -408,19 +408,19 @@ namespace BriraVo.Util
         {
             Random seedbed = new Random(seed);
             int type;
-            if (arenaType == 0) type = arbitraryDistValue(seedbed.Next(), natureEnemyDistribution);
-            else if (arenaType == 1) type = arbitraryDistValue(seedbed.Next(), townEnemyDistribution);
-            else if (arenaType == 2) type = arbitraryDistValue(seedbed.Next(), castleEnemyDistribution);
+            if (arenaType == Arena.NATURE) type = arbitraryDistValue(seedbed.Next(), natureEnemyDistribution);
+            else if (arenaType == Arena.TOWN) type = arbitraryDistValue(seedbed.Next(), townEnemyDistribution);
+            else if (arenaType == Arena.CASTLE) type = arbitraryDistValue(seedbed.Next(), castleEnemyDistribution);
             else type = 0;
             // The tables only yield 0 to 2, so case 3 is reached only if a table adds that value;
             // any other type builds a Knight.
             switch (type)
             {
-                case 0:
+                case BaseEnemy.CRONY:
                     return EntityManager.getCrony(seedbed.Next(), arenaPos);
-                case 2:
+                case BaseEnemy.DOCTOR:
                     return EntityManager.getDoctor(seedbed.Next(), arenaPos);
-                case 3:
+                case BaseEnemy.BARON:
                     return EntityManager.getBaron(arenaPos);
                 default:
                     return EntityManager.getKnight(seedbed.Next(), arenaPos);
@@ -471,9 +471,9 @@ namespace BriraVo.Util
         {
             Random seedbed = new Random(seed);
             int weaponType;
-            if (enemyType == 0) weaponType = arbitraryDistValue(seedbed.Next(), cronyWeaponDistribution);
-            else if (enemyType == 1) weaponType = arbitraryDistValue(seedbed.Next(), knightWeaponDistribution);
-            else if (enemyType == 2) weaponType = arbitraryDistValue(seedbed.Next(), doctorWeaponDistribution);
+            if (enemyType == BaseEnemy.CRONY) weaponType = arbitraryDistValue(seedbed.Next(), cronyWeaponDistribution);
+            else if (enemyType == BaseEnemy.KNIGHT) weaponType = arbitraryDistValue(seedbed.Next(), knightWeaponDistribution);
+            else if (enemyType == BaseEnemy.DOCTOR) weaponType = arbitraryDistValue(seedbed.Next(), doctorWeaponDistribution);
             else weaponType = 0;
             return EntityManager.getWeapon(weaponType);
         }  

@@ -102,10 +102,10 @@ namespace BriraVo.Util
             }
 
             // player characters
-            characters[0] = new PlayerSpring();
-            characters[1] = new PlayerPierce();
-            characters[2] = new PlayerAppel();
-            characters[3] = new PlayerThud();
+            characters[BasePlayerCharacter.SPRING] = new PlayerSpring();
+            characters[BasePlayerCharacter.PIERCE] = new PlayerPierce();
+            characters[BasePlayerCharacter.APPEL] = new PlayerAppel();
+            characters[BasePlayerCharacter.THUD] = new PlayerThud();
         }
         
         /// <summary>
@@ -339,7 +339,7 @@ namespace BriraVo.Util
                 if (!doctors[i].inUse)
                 {
                     doctors[i].reset();
-                    doctors[i].weapon = Distributions.getWeapon(seed, 2);
+                    doctors[i].weapon = Distributions.getWeapon(seed, BaseEnemy.DOCTOR);
                     doctors[i].setArenaPos(arenaPos);
                     doctors[i].inUse = true;
                     return doctors[i];
@@ -357,7 +357,7 @@ namespace BriraVo.Util
                 {
                     knights[i].reset();
 
-                    knights[i].weapon = Distributions.getWeapon(seed, 1);
+                    knights[i].weapon = Distributions.getWeapon(seed, BaseEnemy.KNIGHT);
 
                     knights[i].setArenaPos(arenaPos);
                     knights[i].inUse = true;
@@ -376,7 +376,7 @@ namespace BriraVo.Util
                 {
                     cronies[i].reset();
 
-                    cronies[i].weapon = Distributions.getWeapon(seed, 0);
+                    cronies[i].weapon = Distributions.getWeapon(seed, BaseEnemy.CRONY);
                         
                     cronies[i].setArenaPos(arenaPos);
                     cronies[i].inUse = true;
@@ -394,33 +394,33 @@ namespace BriraVo.Util
         {
             switch (weaponIndex)
             {
-                case 0:
+                case BaseWeapon.SWORD:
                     return getSword();
-                case 1:
+                case BaseWeapon.HALBERD:
                     return getHalberd();
-                case 2:
+                case BaseWeapon.EPEE:
                     return getEpee();
-                case 3:
+                case BaseWeapon.LANCE:
                     return getLance();
-                case 4:
+                case BaseWeapon.DAGGER:
                     return getDagger();
-                case 5:
+                case BaseWeapon.SPEAR:
                     return getSpear();
-                case 6:
+                case BaseWeapon.PITCH_FORK:
                     return getPitchFork();
-                case 7:
+                case BaseWeapon.TRIDENT:
                     return getTrident();
-                case 8:
+                case BaseWeapon.CARROT:
                     return getCarrot();
-                case 9:
+                case BaseWeapon.UNICORN:
                     return getUnicorn();
-                case 10:
+                case BaseWeapon.ICE_SWORD:
                     return getIceSword();
-                case 11:
+                case BaseWeapon.ICE_DAGGER:
                     return getIceDagger();
-                case 12:
+                case BaseWeapon.FLAME_SWORD:
                     return getFlameSword();
-                case 13:
+                case BaseWeapon.SQUID:
                     return getSquid();
             }
 

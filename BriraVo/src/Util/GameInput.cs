@@ -337,38 +337,38 @@ namespace BriraVo.Util
 
 
             // Both sticks stay at zero in menus, so the mouse only steers when inGame is true.
-            Vector2 rightStick = Vector2.Zero;
             Vector2 leftStick = Vector2.Zero;
+            Vector2 rightStick = Vector2.Zero;
             if (inGame)
             {
                 if (currentMouse.LeftButton == ButtonState.Pressed)
                 {
-                    rightStick.X = (currentMouse.X - mouseClickLeft.X) / mouseSize;
+                    leftStick.X = (currentMouse.X - mouseClickLeft.X) / mouseSize;
                     // Y is flipped because screen Y grows downward while stick Y grows upward;
                     // dragging 64 pixels up gives 2, which is then normalized to 1.
-                    rightStick.Y = (mouseClickLeft.Y - currentMouse.Y) / mouseSize;
-                    if (rightStick.LengthSquared() > 1.0f)
+                    leftStick.Y = (mouseClickLeft.Y - currentMouse.Y) / mouseSize;
+                    if (leftStick.LengthSquared() > 1.0f)
                     {
                         // Only drags longer than mouseSize are clamped to unit length, which keeps
                         // the result inside the range of a real stick.
-                        rightStick.Normalize();
+                        leftStick.Normalize();
                     }
                 }
 
                 if (currentMouse.RightButton == ButtonState.Pressed)
                 {
-                    leftStick.X = (currentMouse.X - mouseClickRight.X) / mouseSize;
-                    leftStick.Y = (mouseClickRight.Y - currentMouse.Y) / mouseSize;
-                    if (leftStick.LengthSquared() > 1.0f)
+                    rightStick.X = (currentMouse.X - mouseClickRight.X) / mouseSize;
+                    rightStick.Y = (mouseClickRight.Y - currentMouse.Y) / mouseSize;
+                    if (rightStick.LengthSquared() > 1.0f)
                     {
-                        leftStick.Normalize();
+                        rightStick.Normalize();
                     }
                 }
             }
 
             // GamePadThumbSticks takes the left stick first, so the left mouse button drives the
             // left stick, the one the game reads, and the right button drives the right stick.
-            GamePadThumbSticks gamePadThumbs = new GamePadThumbSticks(rightStick, leftStick);
+            GamePadThumbSticks gamePadThumbs = new GamePadThumbSticks(leftStick, rightStick);
             GamePadState newState = new GamePadState(gamePadThumbs,
                 new GamePadTriggers(), gamePadButtons, padDpad);
             // Overwrites the real pad reading for this slot, so this must run after preUpdate and

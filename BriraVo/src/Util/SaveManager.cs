@@ -91,11 +91,7 @@ namespace BriraVo.Util
 
         public bool isGuideVisible()
         {
-            bool b = false;
-
-            b = Guide.IsVisible;
-
-            return b;
+            return Guide.IsVisible;
         }
         public void selectStorageDevice()
         {
@@ -344,8 +340,7 @@ namespace BriraVo.Util
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
 
-                    SaveData saveData = (SaveData)serializer.Deserialize(stream);
-                    Main.saveData = saveData;
+                    Main.saveData = (SaveData)serializer.Deserialize(stream);
                 }
             }
         }
